@@ -1,0 +1,8 @@
+using UnityEngine.Events;
+
+namespace Quanenex
+{
+    public class EventObject : BaseClass
+    {
+    }
+}

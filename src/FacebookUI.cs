@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Quanenex {
+    public class FacebookUI : BaseClass {
+    }
+}

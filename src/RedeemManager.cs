@@ -1,0 +1,115 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Quanenex
+{
+    public class RedeemManager : BaseClass
+    {
+        private string code;
+        public GameObject RedeemPanel;
+
+        public Button executeRedeem;
+        public InputField redeemInput;
+
+        private WWW request;
+        private WWWForm form;
+        public string URL = "http://game1.gameserver.example/jurway/services.php";
+
+        void Start()
+        {
+            RedeemPanel.SetActive(false);
+
+            executeRedeem.onClick.AddListener(delegate { RedeemExecute(); });
+        }
+
+        #region REDEEM
+
+        public void RedeemExecute()
+        {
+            code = redeemInput.text;
+
+            if (!String.IsNullOrEmpty(code))
+            {
+                StartCoroutine(requestRedeem());
+            }
+        } 
+
+        IEnumerator requestRedeem()
+        {
+            form = new WWWForm();
+            form.AddField("command", "redeemBinary");
+            form.AddField("code", code);
+
+            request = new WWW(URL, form);
+            yield return request;
+
+            Debug.Log("log : " + request.text);
+
+            string result = request.text.Trim();
+
+            if (result.Equals("empty"))
+            {
+                Notif.ShowNotification(Language.GetLocalizedText("emptyRedeem"), 3);
+            }
+            else if (result.Equals("noavail"))
+            {
+                Notif.ShowNotification(Language.GetLocalizedText("noavailRedeem"), 3);
+            }
+            else if (result.Contains("avail"))
+            {
+                string[] arr = result.Split(new string[] { "|" }, StringSplitOptions.None);
+                int coins = int.Parse(arr[1]);
+                int gems = int.Parse(arr[2]);
+
+                Inventory.AddCoins(coins, false);
+                Inventory.AddGems(gems, false);
+
+                StartCoroutine(ChangeStatus());
+
+                string notif = "Bonus ";
+                if (coins != 0)
+                {
+                    notif += coins + " Coins ";
+                }
+                if (coins != 0 && gems != 0)
+                {
+                    notif += " & ";
+                }
+                if (gems != 0)
+                {
+                    notif += gems + " Gems ";
+                }
+
+                Notif.ShowNotification(notif, 3);
+            }
+            else
+            {
+                Notif.ShowNotification(Language.GetLocalizedText("error"), 3);
+            }
+
+            redeemInput.text = string.Empty;
+        }
+
+      
+
+        IEnumerator ChangeStatus()
+        {
+            WWWForm statusForm = new WWWForm();
+            statusForm.AddField("command", "redeemStatusBinary");
+            statusForm.AddField("code", code);
+
+            WWW statusRequest = new WWW(URL, statusForm);
+            yield return statusRequest;
+
+            Debug.Log("log : " + statusRequest.text);
+            code = string.Empty;
+            RedeemPanel.SetActive(false);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+namespace Quanenex
+{
+	public class SpellGround : SpellBehavior
+	{
+		#region Behaviour
+
+		/// <summary>
+		/// Same rule as fire: damage each gathered target not sharing Tag and not tagged
+		/// "PlayerHero" or "PlayerEnemy".
+		/// </summary>
+		public override void giveSpellDamage ()
+        {
+			if (Targets.Count != 0) {
+				
+				DamageParam.Damage = Damage;
+				DamageParam.Sender = this;
+				
+				for (int i = 0; i < Targets.Count; i++) {
+					// A null entry ends processing for the rest of the list.
+					if (Targets [i] == null) {
+						return;
+					}
+					
+					if (!Targets [i].gameObject.tag.Equals (Tag) 
+						&& !Targets [i].gameObject.tag.Equals ("PlayerHero") 
+						&& !Targets [i].gameObject.tag.Equals ("PlayerEnemy")) {
+						Targets [i].gameObject.SendMessage ("TakeDamage", DamageParam, SendMessageOptions.DontRequireReceiver);
+					}
+				}
+			}
+			Targets.Clear ();
+		}
+		#endregion Behaviour
+	}
+}
