@@ -81,7 +81,7 @@ namespace Quanenex
             {
             }
 
-            if(onAdEnds != null) onAdEnds.Invoke(m_VideoRewardID);
+            if(onAdEnds != null) onAdEnds.Invoke(response);
         }
 
         public void onAdError(string requestCode)

@@ -13,6 +13,14 @@ namespace Quanenex
 			}
 		}
 
+		public SaveData SaveData
+		{
+			get
+			{
+				return Data.SaveData;
+			}
+		}
+
         public AnalyticsManager Analytic
         {
             get
@@ -106,6 +114,14 @@ namespace Quanenex
 			get
 			{
 				return UserInterface.Instance;
+			}
+		}
+
+		public ChestRewardUI ChestReward
+		{
+			get
+			{
+				return UI.ChestReward;
 			}
 		}
 

@@ -219,7 +219,7 @@ namespace Quanenex
                 
                 // Saved after both counter and date change so a restart cannot claim the same day
                 // twice.
-                SaveGameData(true);
+                Data.SaveGameData(true);
 
                 DailyRewardPanel.SetActive(false); //popup off
 

@@ -155,7 +155,7 @@ namespace Quanenex
 			return CardInventory.Find(c => c.CardID == _id);
 		}
 
-		public CardData AddCard(string _id, CardType _type, int _stock)
+		public CardData AddCard(string _id, CardType _type, int _stock = 0)
 		{
 			CardData _card;
 
@@ -229,7 +229,7 @@ namespace Quanenex
 			return _success;
 		}
 
-		public CardRewardData GenerateFreeRandomCard(int StockAmount, List<string> CharacterSkip)
+		public CardRewardData GenerateFreeRandomCard(int StockAmount, List<string> CharacterSkip = null)
 		{
 			bool _isCharacter = false;
 
@@ -259,18 +259,18 @@ namespace Quanenex
 				
 				if (_hasSkill)
 				{
-					return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Normal, StockAmount, CharacterSkip);
+					return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
 				}
 				else
 				{
-					return GenerateRandomSpellCard(_isCharacter, CharacterRank.Normal, StockAmount, CharacterSkip);
+					return GenerateRandomSpellCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
 				}
 			}
 
-			return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Normal, StockAmount, CharacterSkip);
+			return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
 		}
 
-		public CardRewardData GenerateRandomCommonCard(int StockAmount, List<string> CharacterSkip)
+		public CardRewardData GenerateRandomCommonCard(int StockAmount, List<string> CharacterSkip = null)
 		{
 			bool _isCharacter = false;
 
@@ -297,18 +297,18 @@ namespace Quanenex
 				
 				if (_hasSkill)
 				{
-					return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Normal, StockAmount, CharacterSkip);
+					return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
 				}
 				else
 				{
-					return GenerateRandomSpellCard(_isCharacter, CharacterRank.Normal, StockAmount, CharacterSkip);
+					return GenerateRandomSpellCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
 				}
 			}
 
-			return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Normal, StockAmount, CharacterSkip);
+			return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
 		}
 
-		public CardRewardData GenerateRandomEpicCard(int StockAmount, List<string> CharacterSkip)
+		public CardRewardData GenerateRandomEpicCard(int StockAmount, List<string> CharacterSkip = null)
 		{
 			bool _isCharacter = false;
 
@@ -346,7 +346,7 @@ namespace Quanenex
 			return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Epic, StockAmount, CharacterSkip);
 		}
 
-		public CardRewardData GenerateRandomJawaraCard(int StockAmount, List<string> CharacterSkip)
+		public CardRewardData GenerateRandomJawaraCard(int StockAmount, List<string> CharacterSkip = null)
 		{
 			bool _isCharacter = false;
 
@@ -389,7 +389,7 @@ namespace Quanenex
 			return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Jawara, StockAmount, CharacterSkip);
 		}
 
-		public CardRewardData GenerateRandomRareCard(int StockAmount, List<string> CharacterSkip)
+		public CardRewardData GenerateRandomRareCard(int StockAmount, List<string> CharacterSkip = null)
 		{
 			bool _isCharacter = false;
 

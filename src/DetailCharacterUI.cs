@@ -205,7 +205,7 @@ namespace Quanenex
                     CharacterBodies[x].Object[y].SetActive(false);
                 }
             }
-            if (_data.CardType == CardType.Card) {
+            if (_data.CardType == CardType.Character) {
                 _CharResource = Resources.GetCharacterResource(_data.CardID);
 
                 if (_CharResource != null) {
@@ -435,7 +435,7 @@ namespace Quanenex
                 }
             }
             else {
-                // Any non-Card type is handled as a spell: it has no health or speed, and its
+                // Any non-Character type is handled as a spell: it has no health or speed, and its
                 // class and faction both show the spell label.
                 _SpellResource = Resources.GetSpellResource(_data.CardID);
 
@@ -450,7 +450,7 @@ namespace Quanenex
 
 					String sihir = SIHIR_FACTION;
 					// English keeps the built-in label and other languages look it up.
-					if (Language.ActiveLanguage != Language.Languages.English){
+					if (Language.ActiveLanguage != Languages.English){
                         sihir = Language.GetLocalizedText("di_faction_Sihir");
 					}
 					Class.text = sihir;

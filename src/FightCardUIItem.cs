@@ -37,7 +37,7 @@ namespace Quanenex {
 
                 CardData = _data;
 
-                if (_data.CardType == CardType.Card) {
+                if (_data.CardType == CardType.Character) {
                     var charRes = Resources.GetCharacterResource(_data.CardID);
 
                     // Mana cost is asked for with the enemy flag set when this is not a player

@@ -16,7 +16,7 @@ namespace Quanenex
 
         public void DoStart()
         {
-            UI.DynShop.ShopSpecial.gameObject.SetActive(false);
+            UI.ShopDynamic.ShopSpecial.gameObject.SetActive(false);
             if (Application.internetReachability != NetworkReachability.NotReachable)
             {
                 loadData();
@@ -59,7 +59,7 @@ namespace Quanenex
             }
             // The special shop stays hidden unless remote data was read here, because DoStart
             // hides it first.
-            UI.DynShop.ShopSpecial.gameObject.SetActive(true);
+            UI.ShopDynamic.ShopSpecial.gameObject.SetActive(true);
 
         }
 

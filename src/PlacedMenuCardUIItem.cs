@@ -42,7 +42,7 @@ namespace Quanenex
         /// </summary>
         public void Initialize()
         {
-            if(CardType == CardType.CHARACTER)
+            if(CardType == CardType.Character)
             {
                 // If exist in the resource
                 BasicBehaviour _behaviour = Resources.GetCharacterResource(ID);
@@ -199,7 +199,7 @@ namespace Quanenex
 
                 UI.InventoryUI.CardDrag.transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 UI.InventoryUI.CardDrag.CardData = CardData;
-                if (CardType == CardType.CHARACTER)
+                if (CardType == CardType.Character)
                 {
                     UI.InventoryUI.CardDrag.CardIcon.sprite = _characterResource.GetStats().GetIcon((int)CardData.CardLevel.DisplayLong);
                 }

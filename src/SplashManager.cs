@@ -79,6 +79,7 @@ namespace Quanenex {
                 SceneName = "Tutorial";
             }
 
+            SetRandomTips();
             StartCoroutine(StartLoadingGameplay());
         }
 

@@ -1,0 +1,11 @@
+namespace Quanenex
+{
+	public class PVPManager : BaseClass
+	{
+		#region Manager
+		public void DoStart()
+		{
+		}
+		#endregion Manager
+	}
+}

@@ -1,0 +1,211 @@
+// Stand-in for the game's web server (own small replacement): services.php (redeem codes) and FBPhoto.php on 127.0.0.1.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Web;
+
+namespace GameServer
+{
+    /// <summary>
+    /// Usage: GameServer PORT [CODES_FILE]. Answers any path ending in services.php or
+    /// FBPhoto.php; fields come from the query string or a POST body (url-encoded or multipart).
+    /// The codes file (default codes.txt beside the program) holds CODE|COINS|GEMS lines and is
+    /// read again on every request; used codes are kept in memory until the server stops.
+    /// </summary>
+    public static class Program
+    {
+        #region Fields
+        private static string s_CodesPath;
+        private static readonly HashSet<string> s_UsedCodes = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        #endregion
+
+        public static int Main(string[] _args)
+        {
+            if (_args.Length < 1 || !int.TryParse(_args[0], out int port))
+            {
+                Console.Error.WriteLine("usage: GameServer PORT [CODES_FILE]");
+                return 2;
+            }
+            s_CodesPath = Path.GetFullPath(_args.Length > 1 ? _args[1] : Path.Combine(AppContext.BaseDirectory, "codes.txt"));
+
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            try
+            {
+                listener.Start();
+            }
+            catch (HttpListenerException e)
+            {
+                Console.Error.WriteLine("cannot listen on 127.0.0.1:" + port + ": " + e.Message);
+                return 1;
+            }
+            Console.WriteLine("GameServer listening on http://127.0.0.1:" + port + "/ codes " + s_CodesPath);
+
+            while (true)
+            {
+                HttpListenerContext context = listener.GetContext();
+                try
+                {
+                    Handle(context);
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("error: " + e.Message);
+                    try
+                    {
+                        Reply(context, 500, "error");
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }
+        }
+
+        #region Requests
+        private static void Handle(HttpListenerContext _context)
+        {
+            HttpListenerRequest request = _context.Request;
+            NameValueCollection fields = ReadFields(request);
+            string command = fields["command"] ?? string.Empty;
+            string code = (fields["code"] ?? string.Empty).Trim();
+            string path = request.Url.AbsolutePath;
+            string answer;
+            int status = 200;
+
+            if (path.EndsWith("/services.php", StringComparison.OrdinalIgnoreCase))
+            {
+                answer = command switch
+                {
+                    "redeemBinary" => Redeem(code),
+                    "redeemStatusBinary" => MarkUsed(code),
+                    _ => "error"
+                };
+            }
+            else if (path.EndsWith("/FBPhoto.php", StringComparison.OrdinalIgnoreCase))
+            {
+                answer = command == "getFB" ? "empty" : "error";
+            }
+            else
+            {
+                status = 404;
+                answer = "not found";
+            }
+
+            Console.WriteLine(request.HttpMethod + " " + path + " command=" + command + (code.Length > 0 ? " code=" + code : "") + " -> " + answer);
+            Reply(_context, status, answer);
+        }
+
+        private static string Redeem(string _code)
+        {
+            string[] entry = FindCode(_code);
+            if (entry == null)
+            {
+                return "empty";
+            }
+            if (s_UsedCodes.Contains(_code))
+            {
+                return "noavail";
+            }
+            return "avail|" + entry[1] + "|" + entry[2];
+        }
+
+        private static string MarkUsed(string _code)
+        {
+            if (FindCode(_code) == null)
+            {
+                return "empty";
+            }
+            s_UsedCodes.Add(_code);
+            return "success";
+        }
+
+        /// <summary>The CODE|COINS|GEMS line for _code (ignoring case), or null.</summary>
+        private static string[] FindCode(string _code)
+        {
+            if (_code.Length == 0 || !File.Exists(s_CodesPath))
+            {
+                return null;
+            }
+            foreach (string line in File.ReadAllLines(s_CodesPath))
+            {
+                string[] parts = line.Trim().Split('|');
+                if (parts.Length == 3 && string.Equals(parts[0].Trim(), _code, StringComparison.OrdinalIgnoreCase)
+                    && int.TryParse(parts[1].Trim(), out int coins) && int.TryParse(parts[2].Trim(), out int gems))
+                {
+                    return new[] { parts[0].Trim(), coins.ToString(), gems.ToString() };
+                }
+            }
+            return null;
+        }
+        #endregion
+
+        #region Http
+        private static NameValueCollection ReadFields(HttpListenerRequest _request)
+        {
+            NameValueCollection fields = HttpUtility.ParseQueryString(_request.Url.Query);
+            if (!_request.HasEntityBody)
+            {
+                return fields;
+            }
+            string body;
+            using (StreamReader reader = new StreamReader(_request.InputStream, Encoding.UTF8))
+            {
+                body = reader.ReadToEnd();
+            }
+            string type = _request.ContentType ?? string.Empty;
+            if (type.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase))
+            {
+                ReadMultipart(body, type, fields);
+            }
+            else
+            {
+                fields.Add(HttpUtility.ParseQueryString(body));
+            }
+            return fields;
+        }
+
+        /// <summary>Text parts of a multipart/form-data body: name from Content-Disposition, value after the blank line.</summary>
+        private static void ReadMultipart(string _body, string _contentType, NameValueCollection _fields)
+        {
+            int at = _contentType.IndexOf("boundary=", StringComparison.OrdinalIgnoreCase);
+            if (at < 0)
+            {
+                return;
+            }
+            string boundary = "--" + _contentType.Substring(at + 9).Split(';')[0].Trim().Trim('"');
+            foreach (string part in _body.Split(boundary))
+            {
+                int split = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+                int nameAt = part.IndexOf("name=\"", StringComparison.Ordinal);
+                if (split < 0 || nameAt < 0 || nameAt > split)
+                {
+                    continue;
+                }
+                nameAt += 6;
+                string name = part.Substring(nameAt, part.IndexOf('"', nameAt) - nameAt);
+                string value = part.Substring(split + 4);
+                if (value.EndsWith("\r\n", StringComparison.Ordinal))
+                {
+                    value = value.Substring(0, value.Length - 2);
+                }
+                _fields.Add(name, value);
+            }
+        }
+
+        private static void Reply(HttpListenerContext _context, int _status, string _text)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(_text);
+            HttpListenerResponse response = _context.Response;
+            response.StatusCode = _status;
+            response.ContentType = "text/plain; charset=utf-8";
+            response.ContentLength64 = bytes.Length;
+            response.OutputStream.Write(bytes, 0, bytes.Length);
+            response.OutputStream.Close();
+        }
+        #endregion
+    }
+}

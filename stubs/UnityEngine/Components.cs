@@ -1,0 +1,196 @@
+// Stand-in for the Unity engine's built-in components and assets (not Unity's code): animator, 2D colliders, renderers, audio, canvas, camera, textures.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public class AnimatorEvent
+	{
+		public string trigger;
+		public float seconds;
+		public string method;
+	}
+
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
+		readonly List<KeyValuePair<float, string>> m_Pending = new List<KeyValuePair<float, string>>();
+		/// <summary>Triggers set so far, in order (for tests).</summary>
+		public readonly List<string> Triggers = new List<string>();
+		[SerializeField] List<AnimatorEvent> m_Events = new List<AnimatorEvent>();
+
+		/// <summary>After SetTrigger(_trigger), waits _seconds of game time, then SendMessage(_method) to this object.</summary>
+		public void AddEvent(string _trigger, float _seconds, string _method) { m_Events.Add(new AnimatorEvent { trigger = _trigger, seconds = _seconds, method = _method }); }
+
+		public void SetTrigger(string _name)
+		{
+			Triggers.Add(_name);
+			foreach (AnimatorEvent e in m_Events.Where(e => e.trigger == _name))
+				m_Pending.Add(new KeyValuePair<float, string>(Time.time + e.seconds, e.method));
+		}
+		public void SetBool(string _name, bool _v) { m_Params[_name] = _v; }
+		public bool GetBool(string _name) { return m_Params.TryGetValue(_name, out object v) && v is bool b && b; }
+
+		internal void Tick()
+		{
+			if (!enabled) { m_Pending.Clear(); return; }
+			var due = m_Pending.Where(p => p.Key <= Time.time + 1e-4f).ToList();
+			foreach (var p in due)
+			{
+				m_Pending.Remove(p);
+				if (!m_Destroyed && gameObject.activeInHierarchy) gameObject.SendMessage(p.Value, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+
+	public class Collider2D : Behaviour
+	{
+		[field: SerializeField] public bool isTrigger { get; set; }
+		[field: SerializeField] public Vector2 offset { get; set; }
+		internal virtual Vector2 Size { get { return Vector2.zero; } }
+		internal bool Overlaps(Collider2D _o)
+		{
+			Vector2 a = (Vector2)transform.position + offset, b = (Vector2)_o.transform.position + _o.offset;
+			Vector2 sa = Size, sb = _o.Size;
+			return Math.Abs(a.x - b.x) * 2f < sa.x + sb.x && Math.Abs(a.y - b.y) * 2f < sa.y + sb.y;
+		}
+	}
+
+	/// <summary>Box centred on transform.position (plus offset), size in world units; scale is not applied.</summary>
+	public class BoxCollider2D : Collider2D
+	{
+		[field: SerializeField] public Vector2 size { get; set; } = Vector2.one;
+		internal override Vector2 Size { get { return size; } }
+	}
+
+	public class Renderer : Component
+	{
+		[field: SerializeField] public bool enabled { get; set; } = true;
+		[field: SerializeField] public Material material { get; set; }
+	}
+
+	public class SpriteRenderer : Renderer
+	{
+		[field: SerializeField] public Sprite sprite { get; set; }
+		[field: SerializeField] public Color color { get; set; } = Color.white;
+	}
+
+	public class AudioClip : Object
+	{
+		public AudioClip() { }
+		public AudioClip(string _name) { name = _name; }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		[field: SerializeField] public AudioClip clip { get; set; }
+		public void PlayOneShot(AudioClip _clip) { Engine.Log("Sound " + (_clip == null ? "(none)" : _clip.name)); }
+	}
+
+	public class Canvas : Behaviour
+	{
+		[field: SerializeField] public bool overrideSorting { get; set; }
+	}
+
+	public class CanvasGroup : Behaviour
+	{
+		[field: SerializeField] public float alpha { get; set; } = 1f;
+		[field: SerializeField] public bool blocksRaycasts { get; set; } = true;
+	}
+
+	/// <summary>A 2D camera: world = screen / 100.</summary>
+	public class Camera : Behaviour
+	{
+		static Camera s_Main;
+		public static Camera main
+		{
+			get
+			{
+				if (s_Main == null)
+				{
+					var go = new GameObject("Main Camera") { tag = "MainCamera" };
+					s_Main = go.AddComponent<Camera>();
+				}
+				return s_Main;
+			}
+		}
+		public Vector3 ScreenToWorldPoint(Vector3 _p) { return new Vector3(_p.x / 100f, _p.y / 100f, 0f); }
+	}
+
+	public class Material : Object
+	{
+		public Material() { }
+		public Material(Material _source) { name = _source?.name ?? ""; color = _source != null ? _source.color : Color.white; }
+		public Color color { get; set; } = Color.white;
+	}
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int _width, int _height) { width = _width; height = _height; }
+		/// <summary>Takes width and height from a PNG header; returns false for other data.</summary>
+		public bool LoadImage(byte[] _data)
+		{
+			if (!ReadSize(_data, out int w, out int h)) return false;
+			width = w; height = h;
+			return true;
+		}
+		internal static bool ReadSize(byte[] _d, out int _w, out int _h)
+		{
+			_w = _h = 0;
+			if (_d == null || _d.Length < 24) return false;
+			if (_d[0] == 0x89 && _d[1] == 'P' && _d[2] == 'N' && _d[3] == 'G')
+			{
+				_w = (_d[16] << 24) | (_d[17] << 16) | (_d[18] << 8) | _d[19];
+				_h = (_d[20] << 24) | (_d[21] << 16) | (_d[22] << 8) | _d[23];
+				return true;
+			}
+			return false;
+		}
+	}
+
+	public class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+		public Vector2 pivot { get; private set; }
+		public Sprite() { }
+		public Sprite(string _name) { name = _name; }
+		public static Sprite Create(Texture2D _texture, Rect _rect, Vector2 _pivot) { return new Sprite { texture = _texture, rect = _rect, pivot = _pivot, name = _texture?.name ?? "" }; }
+	}
+
+	public class TextAsset : Object
+	{
+		readonly byte[] m_Bytes;
+		public TextAsset() : this("") { }
+		public TextAsset(string _text) { text = _text; m_Bytes = System.Text.Encoding.UTF8.GetBytes(_text); }
+		internal TextAsset(byte[] _bytes) { m_Bytes = _bytes; text = System.Text.Encoding.UTF8.GetString(_bytes); }
+		public string text { get; private set; }
+		public byte[] bytes { get { return m_Bytes; } }
+	}
+
+	/// <summary>Loads text assets from Resources/ beside the running program (AppContext.BaseDirectory).</summary>
+	public static class Resources
+	{
+		public static T Load<T>(string _path) where T : Object { return Load(_path, typeof(T)) as T; }
+		public static Object Load(string _path) { return Load(_path, typeof(TextAsset)); }
+		public static Object Load(string _path, Type _type)
+		{
+			if (_type != typeof(TextAsset) && _type != typeof(Object)) return null;
+			string full = Path.Combine(AppContext.BaseDirectory, "Resources", _path);
+			string dir = Path.GetDirectoryName(full);
+			if (!Directory.Exists(dir)) return null;
+			string file = Directory.GetFiles(dir, Path.GetFileName(full) + ".*").OrderBy(f => f).FirstOrDefault();
+			if (file == null) return null;
+			return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
+		}
+	}
+}
