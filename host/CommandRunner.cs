@@ -252,9 +252,17 @@ namespace Quanenex.Host
 					{
 						sb.Append("Button ").Append(p).Append(Interactable(b) ? "" : " (not interactable)").Append('\n');
 					}
-					else if (c is Image i && i.enabled && (Make.Bars.Contains(i) || i.fillAmount < 1f))
+					else if (c is Image i && i.enabled)
 					{
-						sb.Append("Fill ").Append(p).Append(": ").Append(i.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
+						if (Make.Bars.Contains(i) || i.fillAmount < 1f)
+						{
+							sb.Append("Fill ").Append(p).Append(": ").Append(i.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
+						}
+						if (i.sprite != null || i.material != null)
+						{
+							sb.Append("Image ").Append(p).Append(": ").Append(i.sprite == null ? "" : i.sprite.name != "" ? i.sprite.name : i.sprite.texture != null ? "texture " + i.sprite.texture.width + "x" + i.sprite.texture.height : "(sprite)")
+								.Append(i.material != null ? " [" + i.material.name + "]" : "").Append('\n');
+						}
 					}
 					else if (c is InputField f && f.enabled)
 					{
@@ -268,7 +276,11 @@ namespace Quanenex.Host
 					{
 						Vector3 v = g.transform.position;
 						sb.Append("Sprite ").Append(p).Append(": ").Append(s.sprite.name)
-							.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0})", v.x, v.y)).Append('\n');
+							.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0})", v.x, v.y))
+							.Append(g.tag != "Untagged" ? " " + g.tag : "")
+							.Append(g.GetComponent<BasicBehaviour>() is BasicBehaviour u ? " hp " + Mathf.RoundToInt(u.Health) + "/" + Mathf.RoundToInt(u.StartingHealth) : "")
+							.Append(g.GetComponent<Avatar>() is Avatar a ? " hp " + Mathf.RoundToInt(a.Health) + "/" + Mathf.RoundToInt(a.StartingHealth) + " mana " + a.Mana.ToString("0.0", CultureInfo.InvariantCulture) : "")
+							.Append('\n');
 					}
 				}
 			}

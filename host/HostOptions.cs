@@ -43,22 +43,24 @@ namespace Quanenex.Host
 					default: throw new ArgumentException("unknown option " + _args[i] + " (options: --save DIR, --offline, --server URL, --remote FILE, --build NAME, --seed N, --splash SECONDS)");
 				}
 			}
-			if (string.IsNullOrEmpty(o.SaveFolder))
-			{
-				string _home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
-				o.SaveFolder = string.IsNullOrEmpty(_home) ? Path.GetFullPath("save") : Path.Combine(_home, ".quanenex", "save");
-			}
 			return o;
 		}
 
 		/// <summary>Sets the device side: save folder, network, remote settings, random seed.</summary>
 		public void Apply()
 		{
+			if (string.IsNullOrEmpty(SaveFolder))
+			{
+				string _home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+				SaveFolder = string.IsNullOrEmpty(_home) ? "save" : Path.Combine(_home, ".quanenex", "save");
+			}
 			SaveFolder = Path.GetFullPath(SaveFolder);
 			Directory.CreateDirectory(SaveFolder);
 			Application.persistentDataPath = SaveFolder;
 			Application.internetReachability = Offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 			RemoteSettings.FilePath = ResolveRemote(RemoteFile);
+			// Profilephoto names the game server's host inline: it is sent to --server instead.
+			WWW.Redirects["game1.gameserver.example"] = new Uri(ServerUrl).Authority;
 			if (Seed.HasValue)
 			{
 				UnityEngine.Random.InitState(Seed.Value);

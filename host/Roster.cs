@@ -154,7 +154,7 @@ namespace Quanenex.Host
 				Icon = Make.Sprite(r[0] + " icon"),
 				Attack = F(r[3]), AttackMultiplier = 0.1f,
 				SpellRadius = new List<SpellRadiusLevel> { new SpellRadiusLevel { Level = 1, Radius = new Vector2(F(r[4]), F(r[5])) }, new SpellRadiusLevel { Level = 10, Radius = new Vector2(F(r[4]) + 1, F(r[5])) } },
-				ManaUsage = F(r[6]), EnemyManaUsage = F(r[6]), Cooldown = F(r[7]), EnemyCooldown = F(r[7]) + 2, CooldownMultiplier = -0.02f,
+				ManaUsage = F(r[6]), EnemyManaUsage = F(r[6]) / 2, Cooldown = F(r[7]), EnemyCooldown = F(r[7]) + 2, CooldownMultiplier = -0.02f,
 			});
 			return Make.Fill(s);
 		}

@@ -367,6 +367,7 @@ namespace Quanenex.Host
 			Make.Txt(t.CardLockedObject.transform, "Label", "LOCKED");
 			Make.Txt(t.CardUsedObject.transform, "Label", "IN PARTY");
 			Make.Txt(t.LevelUpgrade.transform, "Label", "UPGRADE");
+			t.LevelUpgrade.SetActive(false);
 			return t;
 		}
 
@@ -385,6 +386,7 @@ namespace Quanenex.Host
 			Make.Under(x.ManaUsageParent.transform, x.ManaUsage);
 			Make.Under(x.LevelBarParent.transform, x.LevelBarText, x.LevelBar);
 			Make.Txt(x.LevelUpgradeIcon.transform, "Label", "UPGRADE");
+			x.LevelUpgradeIcon.SetActive(false);
 			return x;
 		}
 

@@ -84,10 +84,9 @@ namespace Quanenex
             BattleOn = true;
             PlayerWin = false;
 
-            // An empty list is passed as null, so the avatar keeps the deck set in the scene.
-            PlayerAvatar.Initialize(NullIfEmpty(_playerCharacters), NullIfEmpty(_playerSpells));
+            PlayerAvatar.Initialize(DeckOrScene(_playerCharacters, PlayerAvatar.PlayerCharacterData), DeckOrScene(_playerSpells, PlayerAvatar.PlayerSpellData));
             BattleUI.Initialize();
-            EnemyAvatar.Initialize(NullIfEmpty(_enemyCharacters), NullIfEmpty(_enemySpells));
+            EnemyAvatar.Initialize(DeckOrScene(_enemyCharacters, EnemyAvatar.PlayerCharacterData), DeckOrScene(_enemySpells, EnemyAvatar.PlayerSpellData));
         }
 
         void Update()
@@ -119,9 +118,13 @@ namespace Quanenex
             }
         }
 
-        static List<T> NullIfEmpty<T>(List<T> _list)
+        /// <summary>
+        /// An empty deck keeps the one set on the avatar in the scene, if any (the tutorial's
+        /// spell).
+        /// </summary>
+        static List<T> DeckOrScene<T>(List<T> _deck, List<T> _scene)
         {
-            return _list.Count > 0 ? _list : null;
+            return _deck.Count == 0 && _scene != null ? _scene : _deck;
         }
         #endregion Deck
 
