@@ -919,7 +919,7 @@ namespace Quanenex
 				{
 					for(int i = 0; i < _data.CardInventory.Count; i++)
 					{
-						if (_data.CardInventory[i].CardID == "Tanah" || _data.CardInventory[i].CardID == "Air" || _data.CardInventory[i].CardID == "Air" || _data.CardInventory[i].CardID == "Petir" || _data.CardInventory[i].CardID == "Meteor")
+						if (_data.CardInventory[i].CardID == "Tanah" || _data.CardInventory[i].CardID == "Air" || _data.CardInventory[i].CardID == "Api" || _data.CardInventory[i].CardID == "Petir" || _data.CardInventory[i].CardID == "Meteor")
 						{
 							if (_data.CardInventory[i].CardType == CardType.Character)
 							{

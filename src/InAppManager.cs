@@ -270,7 +270,6 @@ namespace Quanenex
 
 		public void OnPurchaseFailed(Product _product, PurchaseFailureReason _reason)
 		{
-			Debug.Log("Purchase failed: " + _product.definition.id + " " + _reason);
 			Notif.ShowNotification(Language.GetLocalizedText(FAILED_TEXT));
 		}
 
