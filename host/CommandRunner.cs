@@ -18,7 +18,7 @@ namespace Quanenex.Host
 	/// </summary>
 	public class CommandRunner
 	{
-		public int FramesAfterCommand = 3;
+		const int FramesAfterCommand = 3;
 		public bool QuitRequested { get; private set; }
 
 		public string Run(string _line)
@@ -80,7 +80,7 @@ namespace Quanenex.Host
 						}
 						foreach (IPointerClickHandler x in h)
 						{
-							x.OnPointerClick(Pointer(((Component)x).gameObject));
+							x.OnPointerClick(new PointerEventData(EventSystem.current));
 						}
 						return Frames("");
 					}
@@ -128,9 +128,8 @@ namespace Quanenex.Host
 				return "nothing to drag at " + _path;
 			}
 			GameObject _go = ((Component)_begin[0]).gameObject;
-			PointerEventData _data = Pointer(_go);
-			_data.pointerDrag = _go;
-			Input.mousePosition = _data.position;
+			PointerEventData _data = new PointerEventData(EventSystem.current);
+			Input.mousePosition = _go.transform.position * 100f;
 			foreach (IBeginDragHandler h in _begin)
 			{
 				h.OnBeginDrag(_data);
@@ -159,12 +158,6 @@ namespace Quanenex.Host
 				h.OnEndDrag(_data);
 			}
 			return Frames(_out);
-		}
-
-		static PointerEventData Pointer(GameObject _go)
-		{
-			Vector3 _world = _go.transform.position;
-			return new PointerEventData(EventSystem.current) { position = new Vector2(_world.x * 100f, _world.y * 100f) };
 		}
 
 		#region Finding

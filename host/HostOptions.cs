@@ -13,17 +13,14 @@ namespace Quanenex.Host
 	{
 		public string SaveFolder;
 		public bool Offline;
-		/// <summary>The game server stand-in; a URL not ending in .php gets /jurway/services.php.</summary>
+		/// <summary>The game server stand-in (RedeemManager gets its /jurway/services.php).</summary>
 		public string ServerUrl = "http://127.0.0.1:8080";
 		public string RemoteFile = Path.Combine(AppContext.BaseDirectory, "remote.txt");
 		public BuildType Build = BuildType.International;
 		public int? Seed;
 		public float SplashSeconds = 2f;
 
-		public string ServicesUrl
-		{
-			get { return ServerUrl.EndsWith(".php") ? ServerUrl : ServerUrl.TrimEnd('/') + "/jurway/services.php"; }
-		}
+		public string ServicesUrl { get { return ServerUrl.TrimEnd('/') + "/jurway/services.php"; } }
 
 		public static HostOptions Parse(string[] _args)
 		{
@@ -49,13 +46,7 @@ namespace Quanenex.Host
 		/// <summary>Sets the device side: save folder, network, remote settings, random seed.</summary>
 		public void Apply()
 		{
-			if (string.IsNullOrEmpty(SaveFolder))
-			{
-				string _home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
-				SaveFolder = string.IsNullOrEmpty(_home) ? "save" : Path.Combine(_home, ".quanenex", "save");
-			}
-			SaveFolder = Path.GetFullPath(SaveFolder);
-			Directory.CreateDirectory(SaveFolder);
+			SaveFolder = Path.GetFullPath(SaveFolder ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".quanenex", "save"));
 			Application.persistentDataPath = SaveFolder;
 			Application.internetReachability = Offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 			RemoteSettings.FilePath = ResolveRemote(RemoteFile);

@@ -162,7 +162,6 @@ namespace Quanenex.Host
 		#region Tables
 		public static void FillResources(ResourceManager _r)
 		{
-			Ensure();
 			_r.Characters = new List<BasicBehaviour>(Characters);
 			_r.Spells = new List<SpellBehavior>(Spells);
 			_r.Skills = SkillRows.Select(x => x.Split('|')).Select(x => new CharacterSkillResource { ID = x[0], Icon = Make.Sprite(x[0]), Name = x[1], Description = x[2] }).ToList();

@@ -19,7 +19,7 @@ namespace Quanenex.Host
 	/// </summary>
 	public static class Scenes
 	{
-		public static HostOptions Options = new HostOptions();
+		static HostOptions Options;
 		public static StageResourceData Stage;
 		public static StageResourceData TutorialStage;
 		static readonly List<GameObject> s_Late = new List<GameObject>();
@@ -32,13 +32,6 @@ namespace Quanenex.Host
 		{
 			Engine.Reset();
 			_options.Apply();
-			RegisterAll(_options);
-			SceneManager.LoadScene("Splash");
-			Engine.Frame();
-		}
-
-		public static void RegisterAll(HostOptions _options)
-		{
 			Options = _options;
 			Roster.Ensure();
 			Stage = Roster.Stage("Chapter 1 - 1", "Chapter 1", MapIdentity.Rain, "Tuyul", "Ormas", "Kang Ojek", "Air");
@@ -47,6 +40,8 @@ namespace Quanenex.Host
 			SceneManager.Register("Tutorial", Tutorial);
 			SceneManager.Register("UI", Menu);
 			SceneManager.Register("Battle", BattleScene);
+			SceneManager.LoadScene("Splash");
+			Engine.Frame();
 		}
 
 		static T Late<T>(T _c) where T : Component
@@ -173,7 +168,6 @@ namespace Quanenex.Host
 		static void Menu()
 		{
 			s_Late.Clear();
-			Roster.Ensure();
 			GameObject _canvas = Make.Root("Canvas");
 			Transform c = _canvas.transform;
 			UserInterface ui = Interface(_canvas);
@@ -520,7 +514,6 @@ namespace Quanenex.Host
 
 		static BattleManager BattleObjects(bool _tutorial, GameObject _sound)
 		{
-			Roster.Ensure();
 			GameObject _root = Make.Root("Battle");
 			Transform t = _root.transform;
 			BattleManager b = _root.AddComponent<BattleManager>();

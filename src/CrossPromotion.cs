@@ -24,7 +24,7 @@ namespace Quanenex
 		#region Promotion
 		public void OpenPromotion()
 		{
-			if (m_Games == null || m_Games.Count == 0)
+			if (m_Games.Count == 0)
 			{
 				m_PromotionPanel.SetActive(false);
 				return;

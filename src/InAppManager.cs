@@ -322,12 +322,7 @@ namespace Quanenex
 				case InAppProduct.CoinsMultiplier.TopUp1: return _income.MultiplierTopUp1;
 				case InAppProduct.CoinsMultiplier.TopUp2: return _income.MultiplierTopUp2;
 				case InAppProduct.CoinsMultiplier.TopUp3: return _income.MultiplierTopUp3;
-				case InAppProduct.CoinsMultiplier.TopUp4: return _income.MultiplierTopUp4;
 				case InAppProduct.CoinsMultiplier.SpecialOffer1: return _income.MultiplierSpecialOffer1;
-				case InAppProduct.CoinsMultiplier.SpecialOffer2: return _income.MultiplierSpecialOffer2;
-				case InAppProduct.CoinsMultiplier.SpecialOffer3: return _income.MultiplierSpecialOffer3;
-				case InAppProduct.CoinsMultiplier.SpecialOffer4: return _income.MultiplierSpecialOffer4;
-				case InAppProduct.CoinsMultiplier.SpecialOffer5: return _income.MultiplierSpecialOffer5;
 				default: return 0;
 			}
 		}

@@ -15,21 +15,12 @@ namespace Quanenex
 			TopUp1,
 			TopUp2,
 			TopUp3,
-			TopUp4,
-			SpecialOffer1,
-			SpecialOffer2,
-			SpecialOffer3,
-			SpecialOffer4,
-			SpecialOffer5
+			SpecialOffer1
 		}
 
 		public string ID;
 		public int Gems;
 		public CoinsMultiplier Coins;
-
-		public InAppProduct()
-		{
-		}
 
 		public InAppProduct(string _id, int _gems, CoinsMultiplier _coins)
 		{

@@ -29,12 +29,7 @@ namespace Quanenex
 		void RefreshBonus(DateTime _lastActive, float _cooldown, Action<float> OnComplete)
 		{
 			double _passed = (DateTime.Now - _lastActive).TotalSeconds;
-			float _remaining = (float)Math.Max(0, _cooldown - _passed);
-
-			if (OnComplete != null)
-			{
-				OnComplete(_remaining);
-			}
+			OnComplete((float)Math.Max(0, _cooldown - _passed));
 		}
 		#endregion Bonus
 	}

@@ -19,7 +19,6 @@ namespace DG.Tweening
 
     public enum ScrambleMode
     {
-        None,
         All
     }
 
@@ -179,7 +178,7 @@ namespace DG.Tweening
         /// Reveals _endValue from the left; with ScrambleMode.All the part not yet revealed shows
         /// random letters and digits. At the end the text is exactly _endValue.
         /// </summary>
-        public static Tween DOText(this Text _target, string _endValue, float _duration, bool _richTextEnabled = true, ScrambleMode _scrambleMode = ScrambleMode.None)
+        public static Tween DOText(this Text _target, string _endValue, float _duration, bool _richTextEnabled, ScrambleMode _scrambleMode)
         {
             string end = _endValue ?? string.Empty;
             return new Tween(_target, _duration, _p =>

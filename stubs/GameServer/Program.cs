@@ -10,10 +10,10 @@ using System.Web;
 namespace GameServer
 {
     /// <summary>
-    /// Usage: GameServer PORT [CODES_FILE]. Answers any path ending in services.php or
-    /// FBPhoto.php; fields come from the query string or a POST body (url-encoded or multipart).
-    /// The codes file (default codes.txt beside the program) holds CODE|COINS|GEMS lines and is
-    /// read again on every request; used codes are kept in memory until the server stops.
+    /// Usage: GameServer PORT. Answers any path ending in services.php or FBPhoto.php; fields
+    /// come from the query string or a url-encoded POST body. The codes file (codes.txt beside
+    /// the program) holds CODE|COINS|GEMS lines and is read again on every request; used codes
+    /// are kept in memory until the server stops.
     /// </summary>
     public static class Program
     {
@@ -26,10 +26,10 @@ namespace GameServer
         {
             if (_args.Length < 1 || !int.TryParse(_args[0], out int port))
             {
-                Console.Error.WriteLine("usage: GameServer PORT [CODES_FILE]");
+                Console.Error.WriteLine("usage: GameServer PORT");
                 return 2;
             }
-            s_CodesPath = Path.GetFullPath(_args.Length > 1 ? _args[1] : Path.Combine(AppContext.BaseDirectory, "codes.txt"));
+            s_CodesPath = Path.Combine(AppContext.BaseDirectory, "codes.txt");
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -151,49 +151,11 @@ namespace GameServer
             {
                 return fields;
             }
-            string body;
             using (StreamReader reader = new StreamReader(_request.InputStream, Encoding.UTF8))
             {
-                body = reader.ReadToEnd();
-            }
-            string type = _request.ContentType ?? string.Empty;
-            if (type.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase))
-            {
-                ReadMultipart(body, type, fields);
-            }
-            else
-            {
-                fields.Add(HttpUtility.ParseQueryString(body));
+                fields.Add(HttpUtility.ParseQueryString(reader.ReadToEnd()));
             }
             return fields;
-        }
-
-        /// <summary>Text parts of a multipart/form-data body: name from Content-Disposition, value after the blank line.</summary>
-        private static void ReadMultipart(string _body, string _contentType, NameValueCollection _fields)
-        {
-            int at = _contentType.IndexOf("boundary=", StringComparison.OrdinalIgnoreCase);
-            if (at < 0)
-            {
-                return;
-            }
-            string boundary = "--" + _contentType.Substring(at + 9).Split(';')[0].Trim().Trim('"');
-            foreach (string part in _body.Split(boundary))
-            {
-                int split = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
-                int nameAt = part.IndexOf("name=\"", StringComparison.Ordinal);
-                if (split < 0 || nameAt < 0 || nameAt > split)
-                {
-                    continue;
-                }
-                nameAt += 6;
-                string name = part.Substring(nameAt, part.IndexOf('"', nameAt) - nameAt);
-                string value = part.Substring(split + 4);
-                if (value.EndsWith("\r\n", StringComparison.Ordinal))
-                {
-                    value = value.Substring(0, value.Length - 2);
-                }
-                _fields.Add(name, value);
-            }
         }
 
         private static void Reply(HttpListenerContext _context, int _status, string _text)

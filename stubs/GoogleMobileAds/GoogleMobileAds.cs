@@ -34,8 +34,7 @@ namespace GoogleMobileAds.Api
     }
 
     /// <summary>
-    /// The one rewarded video. LoadAd loads it at once (OnAdLoaded), unless a test set a load
-    /// failure (OnAdFailedToLoad with that message). Show on a loaded ad unloads it, then raises
+    /// The one rewarded video. LoadAd loads it at once (OnAdLoaded). Show on a loaded ad unloads it, then raises
     /// OnAdOpening, OnAdStarted, OnAdRewarded and OnAdClosed in that order. Handlers whose
     /// target is a destroyed UnityEngine.Object are dropped instead of called.
     /// </summary>
@@ -45,7 +44,6 @@ namespace GoogleMobileAds.Api
         private static RewardBasedVideoAd s_Instance;
 
         private bool m_Loaded;
-        private string m_FailMessage;
         #endregion
 
         static RewardBasedVideoAd()
@@ -67,12 +65,12 @@ namespace GoogleMobileAds.Api
         }
 
         public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
-#pragma warning disable CS0067 // never raised: the stand-in's ads have no links to leave by
+#pragma warning disable CS0067 // never raised: the stand-in's ads always load and have no links to leave by
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 #pragma warning restore CS0067
 
@@ -84,12 +82,6 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest _request, string _adUnitId)
         {
-            if (m_FailMessage != null)
-            {
-                m_Loaded = false;
-                Raise(ref OnAdFailedToLoad, new AdFailedToLoadEventArgs { Message = m_FailMessage });
-                return;
-            }
             m_Loaded = true;
             Raise(ref OnAdLoaded, EventArgs.Empty);
         }
@@ -106,14 +98,6 @@ namespace GoogleMobileAds.Api
             Raise(ref OnAdStarted, EventArgs.Empty);
             Raise(ref OnAdRewarded, new Reward { Type = "Reward", Amount = 1 });
             Raise(ref OnAdClosed, EventArgs.Empty);
-        }
-        #endregion
-
-        #region Test
-        /// <summary>Tests only: later loads fail with _message (null: loads succeed again).</summary>
-        public void SetLoadFailsForTest(string _message)
-        {
-            m_FailMessage = _message;
         }
         #endregion
 

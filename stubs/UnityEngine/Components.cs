@@ -18,8 +18,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
 		readonly List<KeyValuePair<float, string>> m_Pending = new List<KeyValuePair<float, string>>();
-		/// <summary>Triggers set so far, in order (for tests).</summary>
-		public readonly List<string> Triggers = new List<string>();
 		[SerializeField] List<AnimatorEvent> m_Events = new List<AnimatorEvent>();
 
 		/// <summary>After SetTrigger(_trigger), waits _seconds of game time, then SendMessage(_method) to this object.</summary>
@@ -27,12 +25,10 @@ namespace UnityEngine
 
 		public void SetTrigger(string _name)
 		{
-			Triggers.Add(_name);
 			foreach (AnimatorEvent e in m_Events.Where(e => e.trigger == _name))
 				m_Pending.Add(new KeyValuePair<float, string>(Time.time + e.seconds, e.method));
 		}
 		public void SetBool(string _name, bool _v) { m_Params[_name] = _v; }
-		public bool GetBool(string _name) { return m_Params.TryGetValue(_name, out object v) && v is bool b && b; }
 
 		internal void Tick()
 		{
@@ -49,33 +45,30 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		[field: SerializeField] public bool isTrigger { get; set; }
-		[field: SerializeField] public Vector2 offset { get; set; }
 		internal virtual Vector2 Size { get { return Vector2.zero; } }
 		internal bool Overlaps(Collider2D _o)
 		{
-			Vector2 a = (Vector2)transform.position + offset, b = (Vector2)_o.transform.position + _o.offset;
+			Vector2 a = transform.position, b = _o.transform.position;
 			Vector2 sa = Size, sb = _o.Size;
 			return Math.Abs(a.x - b.x) * 2f < sa.x + sb.x && Math.Abs(a.y - b.y) * 2f < sa.y + sb.y;
 		}
 	}
 
-	/// <summary>Box centred on transform.position (plus offset), size in world units; scale is not applied.</summary>
+	/// <summary>Box centred on transform.position, size in world units; scale is not applied.</summary>
 	public class BoxCollider2D : Collider2D
 	{
-		[field: SerializeField] public Vector2 size { get; set; } = Vector2.one;
+		[field: SerializeField] public Vector2 size { get; set; } = new Vector2(1, 1);
 		internal override Vector2 Size { get { return size; } }
 	}
 
 	public class Renderer : Component
 	{
 		[field: SerializeField] public bool enabled { get; set; } = true;
-		[field: SerializeField] public Material material { get; set; }
 	}
 
 	public class SpriteRenderer : Renderer
 	{
 		[field: SerializeField] public Sprite sprite { get; set; }
-		[field: SerializeField] public Color color { get; set; } = Color.white;
 	}
 
 	public class AudioClip : Object
@@ -86,7 +79,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		[field: SerializeField] public AudioClip clip { get; set; }
 		public void PlayOneShot(AudioClip _clip) { Engine.Log("Sound " + (_clip == null ? "(none)" : _clip.name)); }
 	}
 
@@ -120,12 +112,7 @@ namespace UnityEngine
 		public Vector3 ScreenToWorldPoint(Vector3 _p) { return new Vector3(_p.x / 100f, _p.y / 100f, 0f); }
 	}
 
-	public class Material : Object
-	{
-		public Material() { }
-		public Material(Material _source) { name = _source?.name ?? ""; color = _source != null ? _source.color : Color.white; }
-		public Color color { get; set; } = Color.white;
-	}
+	public class Material : Object { }
 
 	public class Texture : Object
 	{
@@ -136,61 +123,41 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public Texture2D(int _width, int _height) { width = _width; height = _height; }
-		/// <summary>Takes width and height from a PNG header; returns false for other data.</summary>
-		public bool LoadImage(byte[] _data)
+		/// <summary>Takes width and height from a PNG header; other data leaves them as they are.</summary>
+		internal void LoadImage(byte[] _d)
 		{
-			if (!ReadSize(_data, out int w, out int h)) return false;
-			width = w; height = h;
-			return true;
-		}
-		internal static bool ReadSize(byte[] _d, out int _w, out int _h)
-		{
-			_w = _h = 0;
-			if (_d == null || _d.Length < 24) return false;
-			if (_d[0] == 0x89 && _d[1] == 'P' && _d[2] == 'N' && _d[3] == 'G')
-			{
-				_w = (_d[16] << 24) | (_d[17] << 16) | (_d[18] << 8) | _d[19];
-				_h = (_d[20] << 24) | (_d[21] << 16) | (_d[22] << 8) | _d[23];
-				return true;
-			}
-			return false;
+			if (_d == null || _d.Length < 24 || _d[0] != 0x89 || _d[1] != 'P' || _d[2] != 'N' || _d[3] != 'G') return;
+			width = (_d[16] << 24) | (_d[17] << 16) | (_d[18] << 8) | _d[19];
+			height = (_d[20] << 24) | (_d[21] << 16) | (_d[22] << 8) | _d[23];
 		}
 	}
 
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
 		public Sprite() { }
 		public Sprite(string _name) { name = _name; }
-		public static Sprite Create(Texture2D _texture, Rect _rect, Vector2 _pivot) { return new Sprite { texture = _texture, rect = _rect, pivot = _pivot, name = _texture?.name ?? "" }; }
+		public static Sprite Create(Texture2D _texture, Rect _rect, Vector2 _pivot) { return new Sprite { texture = _texture, name = _texture?.name ?? "" }; }
 	}
 
 	public class TextAsset : Object
 	{
-		readonly byte[] m_Bytes;
-		public TextAsset() : this("") { }
-		public TextAsset(string _text) { text = _text; m_Bytes = System.Text.Encoding.UTF8.GetBytes(_text); }
-		internal TextAsset(byte[] _bytes) { m_Bytes = _bytes; text = System.Text.Encoding.UTF8.GetString(_bytes); }
+		internal TextAsset(string _text) { text = _text; }
 		public string text { get; private set; }
-		public byte[] bytes { get { return m_Bytes; } }
 	}
 
 	/// <summary>Loads text assets from Resources/ beside the running program (AppContext.BaseDirectory).</summary>
 	public static class Resources
 	{
-		public static T Load<T>(string _path) where T : Object { return Load(_path, typeof(T)) as T; }
-		public static Object Load(string _path) { return Load(_path, typeof(TextAsset)); }
-		public static Object Load(string _path, Type _type)
+		public static T Load<T>(string _path) where T : Object
 		{
-			if (_type != typeof(TextAsset) && _type != typeof(Object)) return null;
+			if (typeof(T) != typeof(TextAsset)) return null;
 			string full = Path.Combine(AppContext.BaseDirectory, "Resources", _path);
 			string dir = Path.GetDirectoryName(full);
 			if (!Directory.Exists(dir)) return null;
 			string file = Directory.GetFiles(dir, Path.GetFileName(full) + ".*").OrderBy(f => f).FirstOrDefault();
 			if (file == null) return null;
-			return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
+			return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) } as T;
 		}
 	}
 }

@@ -9,16 +9,16 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public const float FrameTime = 1f / 30f;
-		public static readonly List<Action<float>> FrameHooks = new List<Action<float>>();
+		const float FrameTime = 1f / 30f;
+		internal static readonly List<Action<float>> FrameHooks = new List<Action<float>>();
 		/// <summary>Called by Reset, so other stand-ins can clear their own state.</summary>
-		public static readonly List<Action> ResetHooks = new List<Action>();
+		internal static readonly List<Action> ResetHooks = new List<Action>();
 		public static bool QuitRequested;
 		public static Action<string> Log = Console.WriteLine;
 		/// <summary>Exceptions thrown by game code inside messages and coroutines (logged, then kept here).</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
-		public static int FrameCount { get; private set; }
-		public static bool InFrame { get; private set; }
+		static int FrameCount;
+		static bool InFrame;
 
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
@@ -407,7 +407,7 @@ namespace UnityEngine
 			if (_v is Object o) { if (_map.TryGetValue(o, out Object m)) _result = m; return true; }
 			Type vt = _v.GetType();
 			if (vt.IsValueType || _v is string) return true;
-			if (_v is UnityEngine.Events.UnityEventBase) { _result = Activator.CreateInstance(vt, true); return true; }
+			if (_v is UnityEngine.Events.UnityEvent) { _result = Activator.CreateInstance(vt, true); return true; }
 			if (_depth > 8) return false;
 			if (_v is Array arr)
 			{

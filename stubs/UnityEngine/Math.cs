@@ -9,15 +9,10 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float _x, float _y) { x = _x; y = _y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 one { get { return new Vector2(1, 1); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
-		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 		public static Vector2 operator +(Vector2 _a, Vector2 _b) { return new Vector2(_a.x + _b.x, _a.y + _b.y); }
 		public static Vector2 operator -(Vector2 _a, Vector2 _b) { return new Vector2(_a.x - _b.x, _a.y - _b.y); }
-		public static Vector2 operator -(Vector2 _a) { return new Vector2(-_a.x, -_a.y); }
 		public static Vector2 operator *(Vector2 _a, float _d) { return new Vector2(_a.x * _d, _a.y * _d); }
-		public static Vector2 operator *(float _d, Vector2 _a) { return _a * _d; }
-		public static Vector2 operator /(Vector2 _a, float _d) { return new Vector2(_a.x / _d, _a.y / _d); }
 		public static bool operator ==(Vector2 _a, Vector2 _b) { return (_a - _b).sqrMagnitude < 1e-10f; }
 		public static bool operator !=(Vector2 _a, Vector2 _b) { return !(_a == _b); }
 		public override bool Equals(object _o) { return _o is Vector2 v && v.x == x && v.y == y; }
@@ -31,17 +26,12 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float _x, float _y, float _z) { x = _x; y = _y; z = _z; }
-		public Vector3(float _x, float _y) { x = _x; y = _y; z = 0; }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
-		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 		public static Vector3 operator +(Vector3 _a, Vector3 _b) { return new Vector3(_a.x + _b.x, _a.y + _b.y, _a.z + _b.z); }
 		public static Vector3 operator -(Vector3 _a, Vector3 _b) { return new Vector3(_a.x - _b.x, _a.y - _b.y, _a.z - _b.z); }
-		public static Vector3 operator -(Vector3 _a) { return new Vector3(-_a.x, -_a.y, -_a.z); }
 		public static Vector3 operator *(Vector3 _a, float _d) { return new Vector3(_a.x * _d, _a.y * _d, _a.z * _d); }
-		public static Vector3 operator *(float _d, Vector3 _a) { return _a * _d; }
-		public static Vector3 operator /(Vector3 _a, float _d) { return new Vector3(_a.x / _d, _a.y / _d, _a.z / _d); }
 		public static bool operator ==(Vector3 _a, Vector3 _b) { return (_a - _b).sqrMagnitude < 1e-10f; }
 		public static bool operator !=(Vector3 _a, Vector3 _b) { return !(_a == _b); }
 		public override bool Equals(object _o) { return _o is Vector3 v && v.x == x && v.y == y && v.z == z; }
@@ -53,12 +43,7 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float _r, float _g, float _b, float _a) { r = _r; g = _g; b = _b; a = _a; }
-		public Color(float _r, float _g, float _b) : this(_r, _g, _b, 1f) { }
-		public static Color white { get { return new Color(1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0); } }
-		public static Color red { get { return new Color(1, 0, 0); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
-		public static Color operator *(Color _c, float _f) { return new Color(_c.r * _f, _c.g * _f, _c.b * _f, _c.a * _f); }
+		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static bool operator ==(Color _x, Color _y) { return _x.r == _y.r && _x.g == _y.g && _x.b == _y.b && _x.a == _y.a; }
 		public static bool operator !=(Color _x, Color _y) { return !(_x == _y); }
 		public override bool Equals(object _o) { return _o is Color c && c == this; }
@@ -74,18 +59,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
 		public static int RoundToInt(float _f) { return (int)Math.Round(_f, MidpointRounding.ToEven); }
-		public static float Clamp(float _v, float _min, float _max) { return _v < _min ? _min : _v > _max ? _max : _v; }
-		public static int Clamp(int _v, int _min, int _max) { return _v < _min ? _min : _v > _max ? _max : _v; }
-		public static float Clamp01(float _v) { return Clamp(_v, 0f, 1f); }
-		public static float Abs(float _v) { return Math.Abs(_v); }
-		public static int Abs(int _v) { return Math.Abs(_v); }
-		public static float Min(float _a, float _b) { return Math.Min(_a, _b); }
-		public static int Min(int _a, int _b) { return Math.Min(_a, _b); }
-		public static float Max(float _a, float _b) { return Math.Max(_a, _b); }
 		public static int Max(int _a, int _b) { return Math.Max(_a, _b); }
-		public static float Lerp(float _a, float _b, float _t) { return _a + (_b - _a) * Clamp01(_t); }
 	}
 
 	public static class Random
@@ -95,36 +70,27 @@ namespace UnityEngine
 		public static float value { get { return (float)s_Rng.NextDouble(); } }
 		/// <summary>Integer range: min inclusive, max exclusive (returns min when max &lt;= min).</summary>
 		public static int Range(int _min, int _max) { return _max <= _min ? _min : s_Rng.Next(_min, _max); }
-		/// <summary>Float range: both ends inclusive.</summary>
-		public static float Range(float _min, float _max) { return _min + (float)s_Rng.NextDouble() * (_max - _min); }
 	}
 
 	public static class Time
 	{
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float timeScale { get; set; } = 1f;
 		internal static void Advance(float _dt)
 		{
-			unscaledDeltaTime = _dt; unscaledTime += _dt;
-			deltaTime = _dt * timeScale; time += deltaTime;
+			deltaTime = _dt; time += deltaTime;
 		}
-		internal static void Reset() { deltaTime = 0; unscaledDeltaTime = 0; time = 0; unscaledTime = 0; timeScale = 1f; }
+		internal static void Reset() { deltaTime = 0; time = 0; }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object _message) { Engine.Log(_message == null ? "Null" : _message.ToString()); }
-		public static void Log(object _message, Object _context) { Log(_message); }
-		public static void LogWarning(object _message) { Log("Warning: " + _message); }
-		public static void LogError(object _message) { Log("Error: " + _message); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string _header) { } }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float _min, float _max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int _min, int _max) { } }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute(int _min, int _max) { } }
 }

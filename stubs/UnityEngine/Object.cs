@@ -44,23 +44,13 @@ namespace UnityEngine
 			if (go != null) { Transform t = go.transform; while (t.m_Parent != null) t = t.m_Parent; t.gameObject.m_DontDestroy = true; }
 		}
 
-		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-		public static Object[] FindObjectsOfType(Type _t)
+		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			var list = new List<Object>();
-			foreach (GameObject go in Engine.AllObjects)
-			{
-				if (!go.activeInHierarchy) continue;
-				if (_t.IsInstanceOfType(go)) list.Add(go);
-				foreach (Component c in go.m_Components) if (!c.m_Destroyed && _t.IsInstanceOfType(c)) list.Add(c);
-			}
-			return list.ToArray();
+			return Engine.AllObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.m_Components.Where(c => !c.m_Destroyed).Prepend<Object>(go)).OfType<T>().ToArray();
 		}
 
 		public static T Instantiate<T>(T _original) where T : Object { return (T)Cloner.Clone(_original, null, null); }
 		public static T Instantiate<T>(T _original, Transform _parent) where T : Object { return (T)Cloner.Clone(_original, _parent, null); }
-		public static Object Instantiate(Object _original) { return Cloner.Clone(_original, null, null); }
-		public static Object Instantiate(Object _original, Transform _parent) { return Cloner.Clone(_original, _parent, null); }
 
 		internal Object ShallowCopy() { var o = (Object)MemberwiseClone(); o.m_Destroyed = false; o.m_Id = ++s_NextId; return o; }
 	}
@@ -72,7 +62,6 @@ namespace UnityEngine
 		internal bool m_DontDestroy;
 		readonly RectTransform m_Transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string _name)
 		{
 			name = _name;
@@ -93,7 +82,6 @@ namespace UnityEngine
 				return !m_Destroyed;
 			}
 		}
-		public bool CompareTag(string _tag) { return tag == _tag; }
 
 		public void SetActive(bool _value)
 		{
@@ -149,12 +137,9 @@ namespace UnityEngine
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name { get { return m_GameObject != null ? m_GameObject.name : base.name; } set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool _includeInactive) { return m_GameObject.GetComponentInChildren<T>(_includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool _includeInactive) { return m_GameObject.GetComponentsInChildren<T>(_includeInactive); }
-		public void SendMessage(string _method, SendMessageOptions _options) { m_GameObject.SendMessage(_method, _options); }
-		public void SendMessage(string _method, object _value, SendMessageOptions _options) { m_GameObject.SendMessage(_method, _value, _options); }
 	}
 
 	public class Behaviour : Component
@@ -183,8 +168,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator _routine) { return Engine.StartCoroutine(this, _routine); }
 		public void StopCoroutine(IEnumerator _routine) { Engine.StopCoroutines(this, c => c.m_Root == _routine); }
-		public void StopCoroutine(Coroutine _routine) { Engine.StopCoroutines(this, c => c == _routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 	}
 
 	public class Transform : Component
@@ -194,7 +177,6 @@ namespace UnityEngine
 		[SerializeField] Vector3 m_LocalPosition;
 		[SerializeField] Vector3 m_LocalScale = Vector3.one;
 
-		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 		public Vector3 position
 		{
 			get { return m_Parent == null ? m_LocalPosition : m_Parent.position + m_LocalPosition; }
@@ -202,9 +184,8 @@ namespace UnityEngine
 		}
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
-		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
+		public Transform parent { get { return m_Parent; } }
 
-		public void SetParent(Transform _parent) { SetParent(_parent, true); }
 		public void SetParent(Transform _parent, bool _worldPositionStays)
 		{
 			if (ReferenceEquals(_parent, m_Parent)) return;
@@ -252,7 +233,6 @@ namespace UnityEngine
 	{
 		internal bool m_Done;
 		public bool isDone { get { return m_Done; } }
-		public float progress { get { return m_Done ? 1f : 0f; } }
 		internal void Finish() { m_Done = true; }
 	}
 }

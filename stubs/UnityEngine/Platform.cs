@@ -13,7 +13,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Application
@@ -33,7 +32,7 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+		public static int sleepTimeout { get; set; }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -83,10 +82,8 @@ namespace UnityEngine
 			}
 			return d;
 		}
-		public static string GetString(string _key) { return GetString(_key, ""); }
-		public static string GetString(string _key, string _default) { return Read().TryGetValue(_key, out string v) ? v : _default; }
-		public static int GetInt(string _key) { return GetInt(_key, 0); }
-		public static int GetInt(string _key, int _default) { return Read().TryGetValue(_key, out string v) && int.TryParse(v, out int i) ? i : _default; }
+		public static string GetString(string _key) { return Read().TryGetValue(_key, out string v) ? v : ""; }
+		public static int GetInt(string _key) { return int.TryParse(GetString(_key), out int i) ? i : 0; }
 	}
 
 	public class WWWForm
@@ -99,7 +96,7 @@ namespace UnityEngine
 	/// waits (blocking, at most TimeoutSeconds) for the answer at its next resume.</summary>
 	public class WWW : CustomYieldInstruction
 	{
-		public static float TimeoutSeconds = 10f;
+		const float TimeoutSeconds = 10f;
 		/// <summary>A setting: host name -> "host:port" it is sent to instead (points a server the code names at this machine).</summary>
 		public static readonly Dictionary<string, string> Redirects = new Dictionary<string, string>();
 		static readonly HttpClient s_Http = new HttpClient();
@@ -110,7 +107,6 @@ namespace UnityEngine
 		public WWW(string _url) : this(_url, (WWWForm)null) { }
 		public WWW(string _url, WWWForm _form)
 		{
-			url = _url;
 			if (_url != null && _url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 			{
 				try { m_Bytes = File.ReadAllBytes(new Uri(_url).LocalPath); }
@@ -142,8 +138,6 @@ namespace UnityEngine
 
 		void Wait() { try { m_Task.Wait(TimeSpan.FromSeconds(TimeoutSeconds + 1)); } catch (Exception) { } }
 
-		public string url { get; private set; }
-		public bool isDone { get { return m_Task.IsCompleted; } }
 		public override bool keepWaiting { get { Wait(); return false; } }
 		public string error { get { Wait(); return m_Error; } }
 		public byte[] bytes { get { Wait(); return m_Bytes ?? new byte[0]; } }

@@ -5,10 +5,10 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum PurchaseProcessingResult { Complete, Pending }
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+	public enum ProductType { Consumable, Subscription }
+	public enum PurchaseProcessingResult { Complete }
+	public enum InitializationFailureReason { PurchasingUnavailable }
+	public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
 
 	public interface IStoreListener
 	{
@@ -28,9 +28,8 @@ namespace UnityEngine.Purchasing
 
 	public class ProductDefinition
 	{
-		public ProductDefinition(string _id, ProductType _type) { id = _id; type = _type; }
+		internal ProductDefinition(string _id) { id = _id; }
 		public string id { get; private set; }
-		public ProductType type { get; private set; }
 	}
 
 	public class ProductMetadata
@@ -57,19 +56,17 @@ namespace UnityEngine.Purchasing
 		public Product purchasedProduct { get; private set; }
 	}
 
-	public interface IPurchasingModule { }
-	public class StandardPurchasingModule : IPurchasingModule
+	public class StandardPurchasingModule
 	{
 		static readonly StandardPurchasingModule s_Instance = new StandardPurchasingModule();
 		public static StandardPurchasingModule Instance() { return s_Instance; }
 	}
 
-
 	public class ConfigurationBuilder
 	{
-		internal readonly List<ProductDefinition> m_Products = new List<ProductDefinition>();
-		public static ConfigurationBuilder Instance(IPurchasingModule _module, params IPurchasingModule[] _more) { return new ConfigurationBuilder(); }
-		public ConfigurationBuilder AddProduct(string _id, ProductType _type) { m_Products.Add(new ProductDefinition(_id, _type)); return this; }
+		internal readonly List<string> m_Products = new List<string>();
+		public static ConfigurationBuilder Instance(StandardPurchasingModule _module) { return new ConfigurationBuilder(); }
+		public ConfigurationBuilder AddProduct(string _id, ProductType _type) { m_Products.Add(_id); return this; }
 	}
 
 	/// <summary>Initialize answers OnInitialized at once. Every purchase answers OnPurchaseFailed(PaymentDeclined),
@@ -82,7 +79,7 @@ namespace UnityEngine.Purchasing
 		public static void Initialize(IStoreListener _listener, ConfigurationBuilder _builder)
 		{
 			var store = new Store(_listener);
-			foreach (ProductDefinition d in _builder.m_Products) store.products.m_All.Add(new Product(d));
+			foreach (string id in _builder.m_Products) store.products.m_All.Add(new Product(new ProductDefinition(id)));
 			_listener.OnInitialized(store, store);
 		}
 
@@ -94,7 +91,7 @@ namespace UnityEngine.Purchasing
 			public void InitiatePurchase(string _productId)
 			{
 				Product p = products.WithID(_productId);
-				if (p == null) { Engine.Log("Purchase " + _productId + " unavailable"); m_Listener.OnPurchaseFailed(new Product(new ProductDefinition(_productId, ProductType.Consumable)), PurchaseFailureReason.ProductUnavailable); return; }
+				if (p == null) { Engine.Log("Purchase " + _productId + " unavailable"); m_Listener.OnPurchaseFailed(new Product(new ProductDefinition(_productId)), PurchaseFailureReason.ProductUnavailable); return; }
 				InitiatePurchase(p);
 			}
 			void InitiatePurchase(Product _product)

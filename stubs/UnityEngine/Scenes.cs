@@ -31,7 +31,7 @@ namespace UnityEngine.SceneManagement
 			s_Active = _name;
 			Engine.Log("Scene " + _name);
 			if (s_Builders.TryGetValue(_name, out Action build)) Engine.Guard(build);
-			else Debug.LogError("Scene '" + _name + "' is not registered");
+			else Debug.Log("Error: Scene '" + _name + "' is not registered");
 		}
 
 		/// <summary>The scene is built at the start of the next frame; the operation is then done.</summary>
@@ -51,7 +51,6 @@ namespace UnityEngine.Analytics
 	/// <summary>Writes each event to the log as "Analytics name {key=value, ...}".</summary>
 	public static class Analytics
 	{
-		public static AnalyticsResult CustomEvent(string _name) { return CustomEvent(_name, null); }
 		public static AnalyticsResult CustomEvent(string _name, IDictionary<string, object> _data)
 		{
 			string body = _data == null ? "" : string.Join(", ", _data.Select(p => p.Key + "=" + p.Value));

@@ -8,19 +8,12 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 _arg0);
 
-	public abstract class UnityEventBase
-	{
-		public abstract int GetListenerCount();
-	}
-
 	[Serializable]
-	public class UnityEvent : UnityEventBase
+	public class UnityEvent
 	{
 		readonly List<UnityAction> m_Calls = new List<UnityAction>();
 		public void AddListener(UnityAction _call) { m_Calls.Add(_call); }
-		public void RemoveListener(UnityAction _call) { m_Calls.Remove(_call); }
 		public void RemoveAllListeners() { m_Calls.Clear(); }
-		public override int GetListenerCount() { return m_Calls.Count; }
 		public void Invoke() { foreach (UnityAction a in m_Calls.ToArray()) a(); }
 	}
 
@@ -34,19 +27,16 @@ namespace UnityEngine.UI
 		[field: SerializeField] public Material material { get; set; }
 	}
 
-	public class MaskableGraphic : Graphic { }
-
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		[field: SerializeField] public string text { get; set; } = "";
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		[field: SerializeField] public Sprite sprite { get; set; }
 		[SerializeField] float m_FillAmount = 1f;
-		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
+		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Math.Clamp(value, 0f, 1f); } }
 	}
 
 	public class Selectable : MonoBehaviour
@@ -59,17 +49,12 @@ namespace UnityEngine.UI
 	{
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+		public ButtonClickedEvent onClick { get { return m_OnClick; } }
 	}
 
 	public class Toggle : Selectable
 	{
-		[SerializeField] bool m_IsOn;
-		public bool isOn
-		{
-			get { return m_IsOn; }
-			set { m_IsOn = value; }
-		}
+		[field: SerializeField] public bool isOn { get; set; }
 	}
 
 	public class InputField : Selectable
@@ -97,23 +82,14 @@ namespace UnityEngine.EventSystems
 		public bool IsPointerOverGameObject(int _pointerId) { return PointerOverUI; }
 	}
 
-	public class BaseEventData
+	public class PointerEventData
 	{
-		public BaseEventData(EventSystem _eventSystem) { }
+		public PointerEventData(EventSystem _eventSystem) { }
 	}
 
-	public class PointerEventData : BaseEventData
-	{
-		public PointerEventData(EventSystem _eventSystem) : base(_eventSystem) { }
-		public Vector2 position { get; set; }
-		public Vector2 delta { get; set; }
-		public GameObject pointerDrag { get; set; }
-	}
-
-	public interface IEventSystemHandler { }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData _eventData); }
-	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData _eventData); }
-	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData _eventData); }
-	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData _eventData); }
-	public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData _eventData); }
+	public interface IPointerClickHandler { void OnPointerClick(PointerEventData _eventData); }
+	public interface IBeginDragHandler { void OnBeginDrag(PointerEventData _eventData); }
+	public interface IDragHandler { void OnDrag(PointerEventData _eventData); }
+	public interface IEndDragHandler { void OnEndDrag(PointerEventData _eventData); }
+	public interface IDropHandler { void OnDrop(PointerEventData _eventData); }
 }
