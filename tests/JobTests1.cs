@@ -95,6 +95,8 @@ namespace Quanenex.Tests
 			g.Run("click Day1");
 			Assert.Equal(8000 + 10 * 100, Game.Coins);
 			Assert.Equal(1, g.DiskSave().dailyRewardCounter);
+			T2.Find<DailyRewardManager>().GetReward(3); // not the current day: nothing
+			Assert.Equal((9000L, 50L, 1), (Game.Coins, Game.Gems, Game.Data.dailyRewardCounter));
 			NoErrors();
 		}
 

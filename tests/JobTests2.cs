@@ -78,6 +78,7 @@ namespace Quanenex.Tests
 			using Game g = new Game(true);
 			g.ToMenu(d => d.Party[3] = "Tanah");
 			BattleManager b = T2.ToBattle(g);
+			b.m_DropItem.chanceDrop = 1f; // every kill drops, so coins and gems come too
 			Assert.True(b.EnemyAvatar.Mana < 1f);
 			g.Wait(2.1f);
 			Assert.Contains(b.InstantiatedEnemyCharacter, u => u.ID == "Ormas");
@@ -97,14 +98,18 @@ namespace Quanenex.Tests
 				{
 					if (g.Active("DropItem/Drop" + i + "/theButton") && g.Text("Drop" + i + "/theButton/Text") == "")
 					{
+						long _sum = Game.Coins + Game.Gems;
 						g.Run("click DropItem/Drop" + i + "/theButton");
-						_tapped.Add(g.Text("Drop" + i + "/theButton/Text"));
+						string _t = g.Text("Drop" + i + "/theButton/Text");
+						_tapped.Add(_t);
+						Assert.Equal(_sum + (_t.StartsWith("+") ? long.Parse(_t) : 0), Game.Coins + Game.Gems);
 					}
 				}
 				g.Wait(0.5f);
 			}
 			Assert.NotEmpty(_tapped);
 			Assert.All(_tapped, t => Assert.Matches(@"^\+\d+$|ENEMY|TEAM", t));
+			Assert.Contains(_tapped, t => t.StartsWith("+"));
 			Assert.True(g.Logged("Analytics completeStage {chapterID=Chapter 1, stageID=Chapter 1 - 1}"));
 			Assert.True(g.Logged("Battle won"));
 			Assert.Equal("UI", g.Scene);

@@ -213,12 +213,16 @@ namespace Quanenex.Tests
 			g.Run("toggle JanganTampilkanToggle", "click Rate/Background/Container/CancelButton", "wait 1");
 			Assert.False(g.Active("Rate/Background/Container/OKButton"));
 			Assert.True(g.DiskSave().RateReviewDontDisplayAgain);
-			for (int i = 0; i < 6; i++)
+			for (int i = 0; i < 5; i++)
 			{
 				g.Run("click Menu/Rate");
 			}
 			g.Wait(1);
 			Assert.False(g.Active("Rate/Background/Container/OKButton"));
+			Game.Data.RateReviewLastOpenTime = DateTime.Now.AddDays(-1); // the sixth count falls on a later day
+			g.Run("click Menu/Rate", "wait 1");
+			Assert.True(g.Active("Rate/Background/Container/OKButton"));
+			g.Run("click Rate/Background/Container/CancelButton", "wait 1");
 
 			Game.Data.RateReviewLastOpenTime = DateTime.Now.AddDays(-1);
 			GlobalManager.Instance.m_Data.SaveGameData();
