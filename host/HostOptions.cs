@@ -13,7 +13,7 @@ namespace Quanenex.Host
 	{
 		public string SaveFolder;
 		public bool Offline;
-		/// <summary>The game server stand-in (RedeemManager gets its /jurway/services.php).</summary>
+		/// <summary>The game server stand-in (RedeemManager gets its /jurway/services.php; profile pictures come from it too).</summary>
 		public string ServerUrl = "http://127.0.0.1:8080";
 		public string RemoteFile = Path.Combine(AppContext.BaseDirectory, "remote.txt");
 		public BuildType Build = BuildType.International;
@@ -49,9 +49,10 @@ namespace Quanenex.Host
 			SaveFolder = Path.GetFullPath(SaveFolder ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".quanenex", "save"));
 			Application.persistentDataPath = SaveFolder;
 			Application.internetReachability = Offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
-			RemoteSettings.FilePath = ResolveRemote(RemoteFile);
-			// Profilephoto names the game server's host inline: it is sent to --server instead.
+			RemoteSettings.FilePath = ResolveRemote(RemoteFile, Application.persistentDataPath);
+			// Profilephoto names the game server's and Facebook's picture hosts inline: both are sent to --server instead.
 			WWW.Redirects["game1.gameserver.example"] = new Uri(ServerUrl).Authority;
+			WWW.Redirects["graph.facebook.com"] = new Uri(ServerUrl).Authority;
 			if (Seed.HasValue)
 			{
 				UnityEngine.Random.InitState(Seed.Value);
@@ -60,9 +61,9 @@ namespace Quanenex.Host
 
 		/// <summary>
 		/// "file:NAME" values in the remote settings name files beside it; they are written out as
-		/// absolute file:// URLs in a copy the game reads.
+		/// absolute file:// URLs in a copy the game reads, kept in the save folder.
 		/// </summary>
-		static string ResolveRemote(string _file)
+		static string ResolveRemote(string _file, string _saveFolder)
 		{
 			if (string.IsNullOrEmpty(_file) || !File.Exists(_file))
 			{
@@ -76,7 +77,7 @@ namespace Quanenex.Host
 			}
 			string[] _resolved = _lines.Select(l => l.Contains("=file:") && !l.Contains("=file://")
 				? l.Substring(0, l.IndexOf('=') + 1) + new Uri(Path.Combine(_dir, l.Substring(l.IndexOf("=file:") + 6))).AbsoluteUri : l).ToArray();
-			string _copy = Path.Combine(Path.GetTempPath(), "quanenex-remote-" + Environment.ProcessId + ".txt");
+			string _copy = Path.Combine(_saveFolder, "remote.txt");
 			File.WriteAllLines(_copy, _resolved);
 			return _copy;
 		}

@@ -135,7 +135,12 @@ namespace Quanenex.Host
 			g.m_LanguageManager = Make.Add<LanguageManager>("Language", t);
 			g.m_VIPManager = Make.Add<VIPManager>("VIP", t);
 			g.m_LoadingRandom = Make.Add<LoadingRandomImage>("LoadingRandom", t);
-			g.m_LoadingRandom.LoadingObject = Enumerable.Range(1, 3).Select(i => Make.Go("Loading" + i, g.m_LoadingRandom.transform, false)).ToArray();
+			g.m_LoadingRandom.LoadingObject = Enumerable.Range(1, 3).Select(i =>
+			{
+				GameObject _picture = Make.Go("Loading" + i, g.m_LoadingRandom.transform, false);
+				_picture.AddComponent<Image>().sprite = Make.Sprite("loading " + i);
+				return _picture;
+			}).ToArray();
 			if (_menu)
 			{
 				g.m_starterPack = Make.Add<StarterpackManager>("Starterpack", t);
@@ -291,6 +296,9 @@ namespace Quanenex.Host
 			DetailCharacterUI d = Make.Add<DetailCharacterUI>("CharacterDetail", _parent);
 			Transform _box = d.Container.transform;
 			Make.Bar(d.LevelUpdateRequirementBar);
+			Make.Under(d.LevelUpgradeButton, d.LevelUpgradePrice);
+			Make.Under(d.LevelFrameBuyButton, d.LevelFrameBuyPrice, d.LevelFrameBuyIcon);
+			Make.Under(d.BuyDirectHero, d.LabelPriceHero);
 			d.SkillsButton = new Button[3];
 			d.SkillsImage = new Image[3];
 			d.SkillCardUI = new CardSkillUIItem[3];
@@ -357,7 +365,7 @@ namespace Quanenex.Host
 			Make.Txt(t.transform, "Name", _id);
 			Make.Bar(t.LevelBar);
 			Make.Under(t.ManaUsageParent.transform, t.ManaUsage);
-			Make.Under(t.LevelBarParent.transform, t.LevelBarText, t.LevelBar);
+			Make.Under(t.LevelBarParent.transform, t.LevelBarText, t.LevelBar, t.LevelUpgrade.transform);
 			Make.Txt(t.CardLockedObject.transform, "Label", "LOCKED");
 			Make.Txt(t.CardUsedObject.transform, "Label", "IN PARTY");
 			Make.Txt(t.LevelUpgrade.transform, "Label", "UPGRADE");
@@ -531,10 +539,13 @@ namespace Quanenex.Host
 			}
 			AnimationListener _listener = b.EnemyAvatar.Anim.gameObject.AddComponent<AnimationListener>();
 			_listener.AnimListener = new List<AnimationEventReceiver> { new AnimationEventReceiver { Receiver = _sound, MethodName = "PlayClickSound" } };
-			_listener.ObjectToDeactivate = new List<GameObject>();
-			b.EnemyAvatar.Anim.AddEvent("summon", 0.2f, "ShakeCamera");
-
 			b.BattleUI = Hud(t);
+			// The summon clip's events: a click and the summon sound, the shake, and the start banner hidden.
+			_listener.ObjectToDeactivate = new List<GameObject> { Make.Txt(b.BattleUI.transform, "StartBanner", "Battle start!").gameObject };
+			b.EnemyAvatar.Anim.AddEvent("summon", 0.1f, "SendEvent", 0);
+			b.EnemyAvatar.Anim.AddEvent("summon", 0.1f, "PlaySoundByName", "summon");
+			b.EnemyAvatar.Anim.AddEvent("summon", 0.2f, "ShakeCamera");
+			b.EnemyAvatar.Anim.AddEvent("summon", 0.5f, "DeactiveObject");
 			b.m_DropItem = Drops(t);
 			Make.Add<DamageHitHUD>("DamageHitHUD", t);
 			MapEffectIdentity _map = Make.Add<MapEffectIdentity>("MapEffects", t);

@@ -48,6 +48,7 @@ namespace Quanenex
 			Data.SaveGameData();
 
 			UI.ShopUI.setFreeCoinsByVIPLevel(VipLevel);
+			checkVIPChestAttemp();
 		}
 
 		/// <summary>

@@ -11,6 +11,14 @@ namespace Quanenex
 		[Header("UI")]
 		public Text CoinsAmount;
 
+		/// <summary>
+		/// The page shows the current level's free coins whenever it opens.
+		/// </summary>
+		void OnEnable()
+		{
+			VIP.checkVIPstatus();
+		}
+
 		#region BINARY
 		public void setCoinsAmount(int _amount)
 		{

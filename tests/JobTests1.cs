@@ -182,7 +182,11 @@ namespace Quanenex.Tests
 		public void Job10_VipLevelFreeCoinsAndVipChest()
 		{
 			using Game g = new Game(true);
-			g.ToMenu(d => d.GemsVIPHistory = new Currency(400));
+			g.ToMenu(d => { d.GemsVIPHistory = new Currency(400); d.canChest3 = true; });
+			g.Run("click Menu/Vip");
+			Assert.Equal((2, "4000"), (Game.Data.VipLevel, g.Text("Vip/CoinsAmount")));
+			g.Run("click Vip/CloseButton", "click Menu/Shop");
+			Assert.Contains("VIP3Chest (not interactable)", g.Screen());
 			UnityPurchasing.SetPaysForTest(true);
 			g.Run("click Menu/Shop", "click BuyGemsPack1Button", "click Shop/Background/Container/CloseButton", "wait 1");
 			Assert.Equal((3, 150L), (Game.Data.VipLevel, Game.Gems));
@@ -203,7 +207,7 @@ namespace Quanenex.Tests
 			g.ToMenu();
 			g.Run("click Menu/Deck", "tap Cards/Petruk");
 			Assert.Equal(("Petruk", "60", "12", "Level 1/ 40"), (g.Text("CharName"), g.Text("Container/Health"), g.Text("Container/Attack"), g.Text("Container/Level")));
-			Assert.Equal(("100", "500"), (g.Text("LevelUpgradePrice"), g.Text("LevelFrameBuyPrice")));
+			Assert.Equal(("100", "500", null), (g.Text("LevelUpgradePrice"), g.Text("LevelFrameBuyPrice"), g.Text("LabelPriceHero")));
 			g.Run("click LevelFrameBuyButton");
 			Assert.Equal((7500L, "1000"), (Game.Coins, g.Text("LevelFrameBuyPrice")));
 			g.Run("click LevelFrameBuyButton", "click LevelUpgradeButton");
@@ -211,7 +215,9 @@ namespace Quanenex.Tests
 			Assert.Equal(("Level 2/ 40", "66"), (g.Text("Container/Level"), g.Text("Container/Health")));
 			g.Run("tap Skill1");
 			Assert.False(string.IsNullOrEmpty(g.Text("SkillNameText")));
-			g.Run("click CharacterDetail/Background/Container/CloseButton", "click Inventory/Background/Container/CloseButton", "click Menu/Fight", "tap Enemy1", "click BuyDirectHero");
+			g.Run("click CharacterDetail/Background/Container/CloseButton", "click Inventory/Background/Container/CloseButton", "click Menu/Fight", "tap Enemy1");
+			Assert.Equal((null, null), (g.Text("LevelUpgradePrice"), g.Text("LevelFrameBuyPrice")));
+			g.Run("click BuyDirectHero");
 			Assert.Equal("Not enough gems!", g.Text(Notice));
 			Assert.False(Game.Data.HasCard("Tuyul"));
 			NoErrors();
@@ -221,16 +227,16 @@ namespace Quanenex.Tests
 		public void Job12_DeckTilesRemoveDragAndDetail()
 		{
 			using Game g = new Game(true);
-			g.ToMenu();
+			g.ToMenu(d => d.GetCard("Tanah").CardStock = new Currency(2));
 			g.Run("click Menu/Deck");
-			Assert.Equal(("IN PARTY", "LOCKED", "0/2"), (g.Text("Cards/Gareng/CardUsedObject/Label"), g.Text("Cards/Tuyul/CardLockedObject/Label"), g.Text("Cards/Tanah/LevelBarParent/LevelBarText")));
+			Assert.Equal(("IN PARTY", "LOCKED", "2/2", "UPGRADE"), (g.Text("Cards/Gareng/CardUsedObject/Label"), g.Text("Cards/Tuyul/CardLockedObject/Label"), g.Text("Cards/Tanah/LevelBarParent/LevelBarText"), g.Text("Cards/Tanah/LevelBarParent/LevelUpgrade/Label")));
 			g.Run("tap Party/Slot2");
 			Assert.Equal("", Game.Data.Party[1]);
 			Assert.Equal("Empty", g.Text("Party/Slot2/EmptyObject/Label"));
 			Assert.Null(g.Text("Cards/Gareng/CardUsedObject/Label"));
 			Assert.Equal("", g.Run("drag Cards/Tanah DropReceiver"));
 			Assert.Contains("Tanah", g.DiskSave().Party);
-			Assert.Equal("IN PARTY", g.Text("Cards/Tanah/CardUsedObject/Label"));
+			Assert.Equal(("IN PARTY", null), (g.Text("Cards/Tanah/CardUsedObject/Label"), g.Text("Cards/Tanah/LevelBarParent/LevelUpgrade/Label")));
 			g.Run("tap Cards/Emak_Emak");
 			Assert.Equal("Emak Emak", g.Text("CharName"));
 			NoErrors();

@@ -225,13 +225,17 @@ namespace Quanenex.Tests
 			using ServerProcess server = new ServerProcess();
 			using Game o = new Game();
 			o.Options.ServerUrl = server.Url;
-			o.ToMenu();
-			Assert.Equal("FotoSule", T2.SpriteOf("MyPhoto/FotoImage"));
-			Assert.Null(T2.SpriteOf("EnemyPhoto/FotoImage"));
-			T2.Find<ProfilePhoto>().CheckEnemyPict("Rival", "42");
+			o.ToMenu(d => d.FacebookID = "100002");
+			Func<string, int?> _downloaded = p => CommandRunner.Find<Image>(p, true).sprite?.texture?.width;
+			Assert.Equal(50, _downloaded("MyPhoto/FotoImage"));
+			T2.Find<ProfilePhoto>().CheckEnemyPict("Nobody", "7");
 			o.Wait(1);
 			Assert.True(o.Logged("Result = empty"));
 			Assert.Equal("FotoEnemy", T2.SpriteOf("EnemyPhoto/FotoImage"));
+			T2.Find<ProfilePhoto>().CheckEnemyPict("Rival", "42");
+			o.Wait(1);
+			Assert.True(o.Logged("FB ID : 100001"));
+			Assert.Equal(50, _downloaded("EnemyPhoto/FotoImage"));
 			T2.NoErrors();
 		}
 
@@ -341,6 +345,7 @@ namespace Quanenex.Tests
 
 			BattleManager b = T2.ToBattle(g);
 			Assert.Single(GlobalManager.Instance.m_LoadingRandom.LoadingObject, o => o.activeSelf);
+			Assert.Matches("Image GlobalManager/LoadingRandom/Loading[1-3]: loading [1-3]", g.Screen());
 			Assert.True(g.Active("MapEffects/Rain"));
 			Assert.False(g.Active("MapEffects/Fog"));
 			g.Wait(2f);

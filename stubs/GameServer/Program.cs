@@ -1,4 +1,5 @@
 // Stand-in for the game's web server (own small replacement): services.php (redeem codes) and FBPhoto.php on 127.0.0.1.
+// Also stands in for Facebook's picture service (a sign-in service's part, not rebuilt): /<id>/picture answers a blank placeholder PNG.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -12,13 +13,15 @@ namespace GameServer
     /// <summary>
     /// Usage: GameServer PORT. Answers any path ending in services.php or FBPhoto.php; fields
     /// come from the query string or a url-encoded POST body. The codes file (codes.txt beside
-    /// the program) holds CODE|COINS|GEMS lines and is read again on every request; used codes
-    /// are kept in memory until the server stops.
+    /// the program) holds CODE|COINS|GEMS lines and the players file (players.txt) USERNAME|FBID
+    /// lines; both are read again on every request; used codes are kept in memory until the
+    /// server stops. Any path ending in /picture answers picture.png.
     /// </summary>
     public static class Program
     {
         #region Fields
         private static string s_CodesPath;
+        private static string s_PlayersPath;
         private static readonly HashSet<string> s_UsedCodes = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         #endregion
 
@@ -30,6 +33,7 @@ namespace GameServer
                 return 2;
             }
             s_CodesPath = Path.Combine(AppContext.BaseDirectory, "codes.txt");
+            s_PlayersPath = Path.Combine(AppContext.BaseDirectory, "players.txt");
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -87,7 +91,13 @@ namespace GameServer
             }
             else if (path.EndsWith("/FBPhoto.php", StringComparison.OrdinalIgnoreCase))
             {
-                answer = command == "getFB" ? "empty" : "error";
+                answer = command == "getFB" ? FacebookId((fields["username"] ?? string.Empty).Trim()) : "error";
+            }
+            else if (path.EndsWith("/picture", StringComparison.OrdinalIgnoreCase))
+            {
+                Console.WriteLine(request.HttpMethod + " " + path + " -> picture.png");
+                Reply(_context, 200, File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "picture.png")), "image/png");
+                return;
             }
             else
             {
@@ -121,6 +131,24 @@ namespace GameServer
             }
             s_UsedCodes.Add(_code);
             return "success";
+        }
+
+        /// <summary>The FBID of _username's USERNAME|FBID line (ignoring case), or "empty".</summary>
+        private static string FacebookId(string _username)
+        {
+            if (_username.Length == 0 || !File.Exists(s_PlayersPath))
+            {
+                return "empty";
+            }
+            foreach (string line in File.ReadAllLines(s_PlayersPath))
+            {
+                string[] parts = line.Trim().Split('|');
+                if (parts.Length == 2 && string.Equals(parts[0].Trim(), _username, StringComparison.OrdinalIgnoreCase) && parts[1].Trim().Length > 0)
+                {
+                    return parts[1].Trim();
+                }
+            }
+            return "empty";
         }
 
         /// <summary>The CODE|COINS|GEMS line for _code (ignoring case), or null.</summary>
@@ -160,10 +188,14 @@ namespace GameServer
 
         private static void Reply(HttpListenerContext _context, int _status, string _text)
         {
-            byte[] bytes = Encoding.UTF8.GetBytes(_text);
+            Reply(_context, _status, Encoding.UTF8.GetBytes(_text), "text/plain; charset=utf-8");
+        }
+
+        private static void Reply(HttpListenerContext _context, int _status, byte[] bytes, string _contentType)
+        {
             HttpListenerResponse response = _context.Response;
             response.StatusCode = _status;
-            response.ContentType = "text/plain; charset=utf-8";
+            response.ContentType = _contentType;
             response.ContentLength64 = bytes.Length;
             response.OutputStream.Write(bytes, 0, bytes.Length);
             response.OutputStream.Close();

@@ -12,21 +12,23 @@ namespace UnityEngine
 		public string trigger;
 		public float seconds;
 		public string method;
+		/// <summary>The event's one optional argument (an int or string), passed on with SendMessage.</summary>
+		public object argument;
 	}
 
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
-		readonly List<KeyValuePair<float, string>> m_Pending = new List<KeyValuePair<float, string>>();
+		readonly List<KeyValuePair<float, AnimatorEvent>> m_Pending = new List<KeyValuePair<float, AnimatorEvent>>();
 		[SerializeField] List<AnimatorEvent> m_Events = new List<AnimatorEvent>();
 
-		/// <summary>After SetTrigger(_trigger), waits _seconds of game time, then SendMessage(_method) to this object.</summary>
-		public void AddEvent(string _trigger, float _seconds, string _method) { m_Events.Add(new AnimatorEvent { trigger = _trigger, seconds = _seconds, method = _method }); }
+		/// <summary>After SetTrigger(_trigger), waits _seconds of game time, then SendMessage(_method[, _argument]) to this object.</summary>
+		public void AddEvent(string _trigger, float _seconds, string _method, object _argument = null) { m_Events.Add(new AnimatorEvent { trigger = _trigger, seconds = _seconds, method = _method, argument = _argument }); }
 
 		public void SetTrigger(string _name)
 		{
 			foreach (AnimatorEvent e in m_Events.Where(e => e.trigger == _name))
-				m_Pending.Add(new KeyValuePair<float, string>(Time.time + e.seconds, e.method));
+				m_Pending.Add(new KeyValuePair<float, AnimatorEvent>(Time.time + e.seconds, e));
 		}
 		public void SetBool(string _name, bool _v) { m_Params[_name] = _v; }
 
@@ -37,7 +39,9 @@ namespace UnityEngine
 			foreach (var p in due)
 			{
 				m_Pending.Remove(p);
-				if (!m_Destroyed && gameObject.activeInHierarchy) gameObject.SendMessage(p.Value, SendMessageOptions.DontRequireReceiver);
+				if (m_Destroyed || !gameObject.activeInHierarchy) continue;
+				if (p.Value.argument == null) gameObject.SendMessage(p.Value.method, SendMessageOptions.DontRequireReceiver);
+				else gameObject.SendMessage(p.Value.method, p.Value.argument, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}

@@ -107,11 +107,16 @@ namespace UnityEngine
 		public WWW(string _url) : this(_url, (WWWForm)null) { }
 		public WWW(string _url, WWWForm _form)
 		{
-			if (_url != null && _url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+			m_Task = Task.CompletedTask;
+			if (string.IsNullOrWhiteSpace(_url))
+			{
+				m_Error = "Malformed URL";
+				return;
+			}
+			if (_url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 			{
 				try { m_Bytes = File.ReadAllBytes(new Uri(_url).LocalPath); }
 				catch (Exception ex) { m_Error = ex.Message; }
-				m_Task = Task.CompletedTask;
 				return;
 			}
 			var uri = new UriBuilder(_url);
