@@ -61,6 +61,19 @@ namespace Quanenex
             this.RequestRewardedVideo();
         }
 
+        void OnDestroy()
+        {
+            // The video ad is one instance for the app, so handlers left on it would pile up.
+            if (rewardBasedVideo == null) return;
+            rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+            rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+            rewardBasedVideo.OnAdOpening -= HandleRewardBasedVideoOpened;
+            rewardBasedVideo.OnAdStarted -= HandleRewardBasedVideoStarted;
+            rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+            rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+            rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
+        }
+
         public void ShowRewardedAds(string rewardID)
         {
             // Stored before showing so the rewarded callback can report it; a second call before
@@ -72,7 +85,12 @@ namespace Quanenex
                 Debug.Log("Requesting Cancel - No Connection");
             }
 
-            // If no video is loaded, nothing is shown and RewardID stays set.
+            // A load that failed or was skipped offline is asked for again; if still no video is
+            // loaded, nothing is shown and RewardID stays set.
+            if (rewardBasedVideo.IsLoaded() == false)
+            {
+                this.RequestRewardedVideo();
+            }
             if (rewardBasedVideo.IsLoaded() == true)
             {
                 rewardBasedVideo.Show();
@@ -82,7 +100,7 @@ namespace Quanenex
         public void RequestRewardedVideo()
         {
             // Reachability is refreshed first; when offline no request is made, and nothing loads
-            // until this method is called again.
+            // until this method is called again (ShowRewardedAds does).
             InternetStats.Instance.CheckConnection();
             if (InternetStats.Instance.Online == false)
             {

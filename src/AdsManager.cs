@@ -58,6 +58,15 @@ namespace Quanenex
 
         private void OnDestroy()
         {
+            // The video ad is one instance for the app: a destroyed manager must not be called on.
+            if (this.rewardBasedVideo == null) return;
+            this.rewardBasedVideo.OnAdLoaded -= this.HandleRewardBasedVideoLoaded;
+            this.rewardBasedVideo.OnAdFailedToLoad -= this.HandleRewardBasedVideoFailedToLoad;
+            this.rewardBasedVideo.OnAdOpening -= this.HandleRewardBasedVideoOpened;
+            this.rewardBasedVideo.OnAdStarted -= this.HandleRewardBasedVideoStarted;
+            this.rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+            this.rewardBasedVideo.OnAdClosed -= this.HandleRewardBasedVideoClosed;
+            this.rewardBasedVideo.OnAdLeavingApplication -= this.HandleRewardBasedVideoLeftApplication;
         }
         /// <summary>
         /// Prosedure ketika Reward Ads di tonton, setiap button fungsi sendiri - sendiri
@@ -142,6 +151,10 @@ namespace Quanenex
             {
                 Debug.Log("Requesting Cancel - No Connection");
             }
+
+            // A load that failed or was skipped offline is asked for again here.
+            if (!this.rewardBasedVideo.IsLoaded())
+                RequestRewardedVideo();
 
             if (this.rewardBasedVideo.IsLoaded())
             {

@@ -102,6 +102,8 @@ namespace Quanenex
                 Texture2D temp = new Texture2D(0, 0);
                 WWW www = new WWW(imageLink);
                 yield return www;
+                // A failed download leaves imageLoaded false, so the next call tries again.
+                if (!string.IsNullOrEmpty(www.error)) yield break;
                 // The sprite uses the downloaded texture's full size with a centered pivot.
                 temp = www.texture;
                 downloadedSprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));

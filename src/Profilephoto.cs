@@ -73,7 +73,7 @@ namespace Quanenex
                 temp = www.texture;
                 Sprite downloadedSprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
                 
-                MyFacebookPhoto = downloadedSprite;
+                MyFacebookPhoto = string.IsNullOrEmpty(www.error) ? downloadedSprite : FotoSule;
             }
             else
             {
@@ -116,7 +116,7 @@ namespace Quanenex
                 temp = www.texture;
                 Sprite downloadedSprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
               
-                EnemyFacebookPhoto = downloadedSprite;
+                EnemyFacebookPhoto = string.IsNullOrEmpty(www.error) ? downloadedSprite : FotoEnemy;
             }
             else
             {

@@ -17,7 +17,7 @@ namespace Quanenex
 
         private WWW request;
         private WWWForm form;
-        public string URL = "http://game1.gameserver.example/jurway/services.php";
+        public string URL = "https://game1.gameserver.example/jurway/services.php";
 
         void Start()
         {
@@ -34,15 +34,16 @@ namespace Quanenex
 
             if (!String.IsNullOrEmpty(code))
             {
-                StartCoroutine(requestRedeem());
+                executeRedeem.interactable = false;
+                StartCoroutine(requestRedeem(code));
             }
         } 
 
-        IEnumerator requestRedeem()
+        IEnumerator requestRedeem(string _code)
         {
             form = new WWWForm();
             form.AddField("command", "redeemBinary");
-            form.AddField("code", code);
+            form.AddField("code", _code);
 
             request = new WWW(URL, form);
             yield return request;
@@ -68,7 +69,7 @@ namespace Quanenex
                 Inventory.AddCoins(coins, false);
                 Inventory.AddGems(gems, false);
 
-                StartCoroutine(ChangeStatus());
+                StartCoroutine(ChangeStatus(_code));
 
                 string notif = "Bonus ";
                 if (coins != 0)
@@ -92,15 +93,17 @@ namespace Quanenex
             }
 
             redeemInput.text = string.Empty;
+            // A paid code keeps the button off until ChangeStatus has marked it used.
+            executeRedeem.interactable = result.Equals("noavail") || !result.Contains("avail");
         }
 
       
 
-        IEnumerator ChangeStatus()
+        IEnumerator ChangeStatus(string _code)
         {
             WWWForm statusForm = new WWWForm();
             statusForm.AddField("command", "redeemStatusBinary");
-            statusForm.AddField("code", code);
+            statusForm.AddField("code", _code);
 
             WWW statusRequest = new WWW(URL, statusForm);
             yield return statusRequest;
@@ -108,6 +111,7 @@ namespace Quanenex
             Debug.Log("log : " + statusRequest.text);
             code = string.Empty;
             RedeemPanel.SetActive(false);
+            executeRedeem.interactable = true;
         }
 
         #endregion

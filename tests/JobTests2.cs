@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Quanenex.Host;
@@ -169,6 +170,13 @@ namespace Quanenex.Tests
 			Assert.True(g.Logged("Notification Bonus 500 Coins  & 25 Gems"));
 			Assert.True(g.Logged("log : success"));
 			Assert.False(g.Active("Redeem/RedeemPanel"));
+
+			// A second press before the reply pays nothing more.
+			g.Run("click Menu/Redeem", "type redeemInput GEMS50");
+			T2.Find<RedeemManager>().executeRedeem.onClick.Invoke();
+			g.Run("click executeRedeem", "wait 1");
+			Assert.Equal((8500L, 125L), (Game.Coins, Game.Gems));
+			Assert.True(T2.Find<RedeemManager>().executeRedeem.interactable);
 			T2.NoErrors();
 		}
 
@@ -302,6 +310,26 @@ namespace Quanenex.Tests
 			T2.Find<AdmobReward>().ShowRewardedAds("Bonus");
 			Assert.Contains("Bonus", ids);
 			Assert.True(g.Logged("RewardID rewarded = Bonus"));
+			T2.NoErrors();
+		}
+
+		[Fact]
+		public void Ads_LoadAgainAfterAnOfflineStartAndLeaveNoHandlersBehind()
+		{
+			using Game g = new Game(true);
+			g.Start();
+			Assert.True(g.RunTo("Tutorial"));
+			// The tutorial's managers are destroyed when its battle ends in "UI".
+			SceneManager.LoadScene("UI");
+			Assert.True(g.RunTo("UI"));
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			List<string> ids = new List<string>();
+			GlobalManager.Instance.m_AdsManager.onAdEnds += id => ids.Add(id);
+			g.ClearLog();
+			GlobalManager.Instance.m_AdsManager.AdsFreeGems();
+			Assert.Equal("FreeGems", ids.First());
+			// One handler each for AdsManager and AdmobReward.
+			Assert.Equal(2, g.Log.Count(l => l.StartsWith("RewardID rewarded =")));
 			T2.NoErrors();
 		}
 

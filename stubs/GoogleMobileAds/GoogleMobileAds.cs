@@ -35,8 +35,7 @@ namespace GoogleMobileAds.Api
 
     /// <summary>
     /// The one rewarded video. LoadAd loads it at once (OnAdLoaded). Show on a loaded ad unloads it, then raises
-    /// OnAdOpening, OnAdStarted, OnAdRewarded and OnAdClosed in that order. Handlers whose
-    /// target is a destroyed UnityEngine.Object are dropped instead of called.
+    /// OnAdOpening, OnAdStarted, OnAdRewarded and OnAdClosed in that order.
     /// </summary>
     public class RewardBasedVideoAd
     {
@@ -83,7 +82,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest _request, string _adUnitId)
         {
             m_Loaded = true;
-            Raise(ref OnAdLoaded, EventArgs.Empty);
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public void Show()
@@ -94,28 +93,11 @@ namespace GoogleMobileAds.Api
             }
             // Unloaded first, so a handler that loads again on close finds a fresh ad.
             m_Loaded = false;
-            Raise(ref OnAdOpening, EventArgs.Empty);
-            Raise(ref OnAdStarted, EventArgs.Empty);
-            Raise(ref OnAdRewarded, new Reward { Type = "Reward", Amount = 1 });
-            Raise(ref OnAdClosed, EventArgs.Empty);
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnAdStarted?.Invoke(this, EventArgs.Empty);
+            OnAdRewarded?.Invoke(this, new Reward { Type = "Reward", Amount = 1 });
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
         #endregion
-
-        private void Raise<T>(ref EventHandler<T> _handler, T _args)
-        {
-            if (_handler == null)
-            {
-                return;
-            }
-            foreach (EventHandler<T> handler in _handler.GetInvocationList())
-            {
-                if (handler.Target is UnityEngine.Object owner && owner == null)
-                {
-                    _handler -= handler;
-                    continue;
-                }
-                handler(this, _args);
-            }
-        }
     }
 }
