@@ -68,8 +68,6 @@ namespace Quanenex.Host
 		static void Splash()
 		{
 			GameObject _root = Make.Root("Splash");
-			// The splash fades over the next scene, then destroys itself.
-			UnityEngine.Object.DontDestroyOnLoad(_root);
 			LanguageManager _language = _root.AddComponent<LanguageManager>();
 			SplashManager s = _root.AddComponent<SplashManager>();
 			s.Build = Options.Build;

@@ -507,7 +507,7 @@ namespace Quanenex
 			CurrentCardReward.Add(CardReward_3);
 			
 			CurrentCoinsReward = coinsReward;
-			Analytic.LogShop("Chest", "EpicChest");
+			Analytic.LogShop("Chest", "SuperChest");
 			OpenPanel();
 		}
 

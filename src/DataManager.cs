@@ -451,7 +451,8 @@ namespace Quanenex
 				int i = 0;
 				while(i < CharacterSkip.Count)
 				{
-					if (_rankedCharacterList.Exists(c => c.ID == CharacterSkip[i]))
+					// A skip never takes the last card left to draw.
+					if (_rankedCharacterList.Exists(c => c.ID == CharacterSkip[i]) && _rankedCharacterList.Count + _ownedCharacter.Count > 1)
 					{
 						int Index = _rankedCharacterList.FindIndex(c => c.ID == CharacterSkip[i]);
 						_rankedCharacterList.RemoveAt(Index);
@@ -459,8 +460,11 @@ namespace Quanenex
 
 					if (_ownedCharacter.Exists(c => c.ID == CharacterSkip[i]))
 					{
-						int Index = _ownedCharacter.FindIndex(c => c.ID == CharacterSkip[i]);
-						_ownedCharacter.RemoveAt(Index);
+						if(_rankedCharacterList.Count + _ownedCharacter.Count > 1)
+						{
+							int Index = _ownedCharacter.FindIndex(c => c.ID == CharacterSkip[i]);
+							_ownedCharacter.RemoveAt(Index);
+						}
 					}
 
 					i+=1;

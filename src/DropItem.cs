@@ -134,7 +134,9 @@ namespace Quanenex
             float ran = UnityEngine.Random.value;
             // With the default chanceDrop of .3, a drop happens when Random.value is 0.3 or lower,
             // about 30% of calls.
-            if (ran <= chanceDrop) {
+            // Rolls only while some type can still drop, so a chanceDrop of 1 cannot recurse forever.
+            if (ran <= chanceDrop && (coinShowed < CoinShow || gemShowed < GemShow || DropBuffHeal || DropBuffIncreaseDamage
+                || DropBuffStunEnemies || DropBuffReduceDamageEnemies || DropBuffSlowDownMove)) {
                 // id item drop
                 int id = UnityEngine.Random.Range(0, 7);
 
@@ -142,14 +144,14 @@ namespace Quanenex
                 {
                     if (coinShowed < CoinShow)
                     {
-                        coinShowed++;
+                        // Counted only when a pooled button is free to show it.
+                        if (DropItems.Exists(o => !o.parent.activeInHierarchy)) coinShowed++;
                         getButtonListener(DropPosition, 0);
                     }
                     else
                     {
                         // Recurses with a fresh chance roll, so a rejected type can still produce
-                        // another drop at a lower overall rate. If every type is capped or turned
-                        // off, each call still recurses until a chance roll fails.
+                        // another drop at a lower overall rate.
                         ShowDropItem(temp);
                     }
                 }
@@ -157,7 +159,7 @@ namespace Quanenex
                 {
                     if (gemShowed < GemShow)
                     {
-                        gemShowed++;
+                        if (DropItems.Exists(o => !o.parent.activeInHierarchy)) gemShowed++;
                         getButtonListener(DropPosition, 1);
                     }
                     else
@@ -323,6 +325,10 @@ namespace Quanenex
                         // ubah icon nya
                         DropItems[i].icon.sprite = BuffSlowDownEnemiesImage;
                     }
+
+                    // One claim a drop: the button is off from its tap until the slot is shown again.
+                    DropItems[i].theButton.interactable = true;
+                    DropItems[i].theButton.onClick.AddListener(() => { DropItems[index].theButton.interactable = false; });
 
                     // ubah position nya
                     DropItems[i].parent.transform.position = pos;

@@ -42,15 +42,11 @@ namespace Quanenex
                 // flag is cleared, and the sixth call can show the prompt again.
                 if (SaveData.RateReviewDontDisplayAgain)
                 {
-                    // Only the day of the month is compared, so the same day number in a different
-                    // month counts as the same day.
-                    if(SaveData.RateReviewLastOpenTime.Day != DateTime.Now.Day)
+                    if(SaveData.RateReviewLastOpenTime.Date != DateTime.Now.Date)
                     {
                         Data.SaveData.RateReviewDontDisplayAgain = false;
-                        // The counter must equal exactly 6, and it only resets here. If calls go
-                        // past 6 without resetting, the prompt does not appear until the counter
-                        // wraps around.
-                        if (SaveData.RateReviewCounter == 6)
+                        // Calls made while the prompt was hidden may have taken the counter past 6.
+                        if (SaveData.RateReviewCounter >= 6)
                         {
                             Data.SaveData.RateReviewCounter = 0;
                             Data.SaveData.RateReviewLastOpenTime = DateTime.Now;

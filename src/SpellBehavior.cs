@@ -164,6 +164,8 @@ namespace Quanenex
 			// returns early.
 			Battle.BattleUI.SpellLaunched ();
 			transform.position = SpawnPos;
+			// Only what overlaps where it lands is hit, not what it touched while waiting.
+			Targets.Clear ();
 			SpellImage.enabled = true;
 			if (GlobalManager.Instance.m_Tutorial != null) {
 				if (Tutorial.TutorialActive) {

@@ -18,9 +18,9 @@ namespace Quanenex
 				DamageParam.Sender = this;
 				
 				for (int i = 0; i < Targets.Count; i++) {
-					// A null entry ends processing for the rest of the list.
+					// A target destroyed since it was gathered is skipped.
 					if (Targets [i] == null) {
-						return;
+						continue;
 					}
 					
 					if (!Targets [i].gameObject.tag.Equals (Tag) 

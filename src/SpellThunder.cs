@@ -20,9 +20,9 @@ namespace Quanenex
 				DamageParam.Sender = this;
 				
 				for (int i = 0; i < Targets.Count; i++) {
-					// Returning on a null target also skips the stun for every later target.
+					// A target destroyed since it was gathered is skipped.
 					if (Targets [i] == null) {
-						return;
+						continue;
 					}
 					
 					if (!Targets [i].gameObject.tag.Equals (Tag) &&

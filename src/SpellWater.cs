@@ -17,8 +17,9 @@ namespace Quanenex
 				DamageParam.Sender = this;
 				
 				for (int i = 0; i < Targets.Count; i++) {
+					// A target destroyed since it was gathered is skipped.
 					if (Targets [i] == null) {
-						return;
+						continue;
 					}
 					
 					// Same-tag targets include "PlayerHero" and "PlayerEnemy" ones, which are

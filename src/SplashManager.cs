@@ -80,6 +80,8 @@ namespace Quanenex {
             }
 
             SetRandomTips();
+            // Kept through the scene switch, so the fade below can run over the next scene.
+            DontDestroyOnLoad(gameObject);
             StartCoroutine(StartLoadingGameplay());
         }
 

@@ -8,7 +8,8 @@ namespace Quanenex
 {
 	/// <summary>
 	/// One panel animation built by UserInterface.OpenPanel or ClosePanel. Actions are added
-	/// through UICallbackExtension (by name) and run when StartFunction is called.
+	/// through UICallbackExtension (by name) and run when StartFunction is called: start actions
+	/// first, middle actions halfway through the fade, complete actions at its end.
 	/// </summary>
 	public class UICallback
 	{
@@ -18,6 +19,7 @@ namespace Quanenex
 		bool Opening;
 
 		List<Action> StartActions = new List<Action>();
+		List<Action> MiddleActions = new List<Action>();
 		List<Action> CompleteActions = new List<Action>();
 
 		public UICallback(Image _background, CanvasGroup _container, float _duration, bool _opening)
@@ -34,14 +36,20 @@ namespace Quanenex
 			StartActions.Add(_action);
 		}
 
+		public void AddOnMiddleAction(Action _action)
+		{
+			MiddleActions.Add(_action);
+		}
+
 		public void AddOnCompleteAction(Action _action)
 		{
 			CompleteActions.Add(_action);
 		}
 
 		/// <summary>
-		/// Opening: background on, start actions, fade in, complete actions. Closing: start
-		/// actions, fade out, background off, complete actions.
+		/// Opening: background on, start actions, fade in (middle actions halfway), complete
+		/// actions. Closing: start actions, fade out (middle actions halfway), background off,
+		/// complete actions.
 		/// </summary>
 		public void StartFunction()
 		{
@@ -50,7 +58,7 @@ namespace Quanenex
 				Background.gameObject.SetActive(true);
 				Container.alpha = 0f;
 				RunActions(StartActions);
-				Container.DOFade(1f, Duration).OnComplete(() =>
+				Fade(1f, () =>
 				{
 					RunActions(CompleteActions);
 				});
@@ -58,12 +66,21 @@ namespace Quanenex
 			else
 			{
 				RunActions(StartActions);
-				Container.DOFade(0f, Duration).OnComplete(() =>
+				Fade(0f, () =>
 				{
 					Background.gameObject.SetActive(false);
 					RunActions(CompleteActions);
 				});
 			}
+		}
+
+		void Fade(float _alpha, TweenCallback _complete)
+		{
+			Container.DOFade((Container.alpha + _alpha) / 2f, Duration / 2f).OnComplete(() =>
+			{
+				RunActions(MiddleActions);
+				Container.DOFade(_alpha, Duration / 2f).OnComplete(_complete);
+			});
 		}
 
 		void RunActions(List<Action> _actions)

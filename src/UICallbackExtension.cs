@@ -25,9 +25,7 @@ namespace Quanenex
 
         public static UICallback OnMiddle(this UICallback u, Action action)
         {
-            // Calls the same method as OnStart, so a middle action is registered as a start
-            // action.
-            InvokeMethode(u, "AddOnStartAction", action);
+            InvokeMethode(u, "AddOnMiddleAction", action);
             return u;
         }
 

@@ -42,6 +42,15 @@ namespace Quanenex.Tests
 					}
 				}
 			}
+			// Every Rare character owned and excluded: the draw still gives a Rare card.
+			List<string> _rare = r.GetRankedCharacterResourceList(CharacterRank.Rare).Select(c => c.ID).ToList();
+			_rare.ForEach(id => d.AddCard(id, CardType.Character, 1));
+			for (int seed = 0; seed < 20; seed++)
+			{
+				UnityEngine.Random.InitState(seed);
+				string _id = d.GenerateRandomRareCard(5, _rare).CardData.CardID;
+				Assert.Equal(CharacterRank.Rare, r.GetCharacterResource(_id)?.Stats.Rank ?? r.GetSpellResource(_id).GetStats().Rank);
+			}
 			T2.NoErrors();
 		}
 
@@ -141,6 +150,9 @@ namespace Quanenex.Tests
 				}
 			}
 			Assert.Equal((3, 1, 4), (coins, gems, shown));
+			d.chanceDrop = 1f; // every roll passes, yet nothing is left that may drop
+			d.ShowDropItem(Vector2.zero);
+			Assert.DoesNotContain(d.DropItems, o => o.parent.activeSelf);
 			g.Wait(7f); // the auto-hide timers of those drops run out
 
 			d.getButtonListener(new Vector2(1f, 0f), 0);
@@ -148,6 +160,8 @@ namespace Quanenex.Tests
 			long added = Game.Coins - 8000;
 			Assert.InRange(added, 10, 49);
 			Assert.Equal("+" + added, g.Text("Drop1/theButton/Text"));
+			g.Run("click DropItem/Drop1/theButton");
+			Assert.Equal(8000 + added, Game.Coins);
 			d.getButtonListener(Vector2.zero, 1);
 			Assert.True(g.Active("DropItem/Drop2"));
 			g.Run("click DropItem/Drop2/theButton");
@@ -171,6 +185,23 @@ namespace Quanenex.Tests
 			Assert.True(g.Active("DropItem/Drop1"));
 			g.Wait(0.7f);
 			Assert.False(g.Active("DropItem/Drop1"));
+			T2.NoErrors();
+		}
+
+		[Fact]
+		public void Spells_HitEveryGatheredTargetThoughOneIsGoneFirst()
+		{
+			using Game g = new Game(true);
+			g.ToMenu(d => d.Party[3] = "Tanah");
+			BattleManager b = T2.ToBattle(g);
+			b.SpawnEnemyCharacter("Tuyul", 1);
+			b.SpawnEnemyCharacter("Tuyul", 1);
+			g.Run("click Card4", "touch 800 100");
+			List<BasicBehaviour> hit = b.GetSpell("Tanah").Targets.Select(t => t.GetComponent<BasicBehaviour>()).Where(u => u != null).Distinct().ToList();
+			Assert.True(hit.Count >= 2);
+			UnityEngine.Object.Destroy(hit[0].gameObject); // killed before the spell's damage frame
+			g.Wait(1f);
+			Assert.All(hit.Skip(1), u => Assert.Equal(u.StartingHealth - 20f, u.Health, 3));
 			T2.NoErrors();
 		}
 
@@ -213,13 +244,13 @@ namespace Quanenex.Tests
 			g.Run("toggle JanganTampilkanToggle", "click Rate/Background/Container/CancelButton", "wait 1");
 			Assert.False(g.Active("Rate/Background/Container/OKButton"));
 			Assert.True(g.DiskSave().RateReviewDontDisplayAgain);
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < 8; i++)
 			{
 				g.Run("click Menu/Rate");
 			}
 			g.Wait(1);
 			Assert.False(g.Active("Rate/Background/Container/OKButton"));
-			Game.Data.RateReviewLastOpenTime = DateTime.Now.AddDays(-1); // the sixth count falls on a later day
+			Game.Data.RateReviewLastOpenTime = DateTime.Now.AddDays(-1); // the count passed six on the hidden day
 			g.Run("click Menu/Rate", "wait 1");
 			Assert.True(g.Active("Rate/Background/Container/OKButton"));
 			g.Run("click Rate/Background/Container/CancelButton", "wait 1");
