@@ -118,10 +118,7 @@ namespace Quanenex
                 {
                     adUnitId = adUnitId_Android;
                 }
-                AdRequest request = null;
-                {
-                    request = new AdRequest.Builder().Build();
-                }
+                AdRequest request = new AdRequest.Builder().Build();
                 this.rewardBasedVideo.LoadAd(request, adUnitId);
             }
         }
@@ -174,8 +171,8 @@ namespace Quanenex
                         + amount.ToString() + " " + type);
         }
 
-        //Give Reward After Some time
-        IEnumerator GiveReward()
+        //Clear the reward after some time
+        IEnumerator ClearRewardAfterDelay()
         {
             Debug.Log("RewardID rewarded before wait = " + RewardID);
             // Both fields are cleared only after a one second wait.

@@ -127,10 +127,10 @@ namespace Quanenex
             {
                 return;
             }
-            if (Mana < 10)
+            if (Mana < MaxMana)
                 Mana += Time.deltaTime * ManaFillSpeed;
-            else if (Mana != 10)
-                Mana = 10;
+            else if (Mana != MaxMana)
+                Mana = MaxMana;
         }
 
         public virtual void RefreshHealthBar()

@@ -229,15 +229,15 @@ namespace Quanenex
 				amountReward *= (VIP.VipLevel-1);
 			}
 
-			string s1 = coinsReward.ToString();
-			string s2 = "X"+amountReward.ToString();
+			string coinsText = coinsReward.ToString();
+			string amountText = "X"+amountReward.ToString();
 			UI.ShopUI.OpenChestPopup(
 					Language.GetLocalizedText("free"), 
 					FreeChestSprite, 
-					s1,
+					coinsText,
 					Language.GetLocalizedText("free"),
 					true, 
-					s2, 
+					amountText, 
 					Language.GetLocalizedText("hero_common"), 
 					false, 
 					"", 
@@ -304,8 +304,8 @@ namespace Quanenex
 			// hargaChest is display text only. The amount actually charged is the constant checked
 			// in the action method.
 			hargaChest = BASIC_CHEST_PRICE.ToString()+" Coins";
-			string s1 = coinsReward.ToString();
-			string s2 = "X"+amountReward.ToString();
+			string coinsText = coinsReward.ToString();
+			string amountText = "X"+amountReward.ToString();
 			
 			if (CurrentCardReward == null)
 				CurrentCardReward = new List<CardRewardData>();
@@ -313,10 +313,10 @@ namespace Quanenex
 			UI.ShopUI.OpenChestPopup(
 					Language.GetLocalizedText("chest_basic"), 
 					BasicChestSprite, 
-					s1,
+					coinsText,
 					hargaChest,
 					true, 
-					s2, 
+					amountText, 
 					Language.GetLocalizedText("hero_common"), 
 					false, 
 					"", 
@@ -370,23 +370,23 @@ namespace Quanenex
 				CurrentCardReward = new List<CardRewardData>();			
 			
 			int coinsReward = 0;
-			int amountReward = 40;
-			int amountReward2 = 15;
+			int commonAmountReward = 40;
+			int rareAmountReward = 15;
 			hargaChest = EXTRA_CHEST_PRICE.ToString()+" Coins";
-			string s1 = coinsReward.ToString();
-			string s2 = "X"+amountReward.ToString();
-			string s3 = "X"+amountReward2.ToString();
+			string coinsText = coinsReward.ToString();
+			string commonAmountText = "X"+commonAmountReward.ToString();
+			string rareAmountText = "X"+rareAmountReward.ToString();
 			
 			UI.ShopUI.OpenChestPopup(
 					Language.GetLocalizedText("chest_extra"), 
 					ExtraChestSprite, 
-					s1,
+					coinsText,
 					hargaChest,
 					true, 
-					s2, 
+					commonAmountText, 
 					Language.GetLocalizedText("hero_common"), 
 					true, 
-					s3, 
+					rareAmountText, 
 					Language.GetLocalizedText("hero_rare"), 
 					false, 
 					"", 
@@ -407,8 +407,8 @@ namespace Quanenex
 			}
 
 			int coinsReward = 0;
-			int amountReward = 40;
-			int amountReward2 = 15;
+			int commonAmountReward = 40;
+			int rareAmountReward = 15;
 
 			Inventory.ReduceCoins(EXTRA_CHEST_PRICE);
 			
@@ -416,13 +416,13 @@ namespace Quanenex
 
 			List<string> CurrentClaimedCard = new List<string>();
 
-			CardRewardData CardReward = Data.SaveData.GenerateRandomCommonCard(amountReward);
-			CardReward.AdditionalStock = (amountReward);
+			CardRewardData CardReward = Data.SaveData.GenerateRandomCommonCard(commonAmountReward);
+			CardReward.AdditionalStock = (commonAmountReward);
 			CurrentClaimedCard.Add(CardReward.CardData.CardID);
 			CurrentCardReward.Add(CardReward);
 			
-			CardRewardData CardReward_2 = Data.SaveData.GenerateRandomRareCard(amountReward2);
-			CardReward_2.AdditionalStock = (amountReward2);
+			CardRewardData CardReward_2 = Data.SaveData.GenerateRandomRareCard(rareAmountReward);
+			CardReward_2.AdditionalStock = (rareAmountReward);
 			CurrentClaimedCard.Add(CardReward_2.CardData.CardID);
 			CurrentCardReward.Add(CardReward_2);
 			
@@ -437,28 +437,28 @@ namespace Quanenex
 				CurrentCardReward = new List<CardRewardData>();
 
 			int coinsReward = 0;
-			int amountReward = 80;
-			int amountReward2 = 30;
-			int amountReward3 = 10;
+			int commonAmountReward = 80;
+			int rareAmountReward = 30;
+			int epicAmountReward = 10;
 			hargaChest = SUPER_CHEST_PRICE.ToString()+" Coins";
-			string s1 = coinsReward.ToString();
-			string s2 = "X"+amountReward.ToString();
-			string s3 = "X"+amountReward2.ToString();
-			string s4 = "X"+amountReward3.ToString();
+			string coinsText = coinsReward.ToString();
+			string commonAmountText = "X"+commonAmountReward.ToString();
+			string rareAmountText = "X"+rareAmountReward.ToString();
+			string epicAmountText = "X"+epicAmountReward.ToString();
 
 			UI.ShopUI.OpenChestPopup(
 					Language.GetLocalizedText("chest_super"), 
 					SuperChestSprite, 
-					s1,
+					coinsText,
 					hargaChest,
 					true, 
-					s2, 
+					commonAmountText, 
 					Language.GetLocalizedText("hero_common"), 
 					true, 
-					s3, 
+					rareAmountText, 
 					Language.GetLocalizedText("hero_rare"), 
 					true, 
-					s4, 
+					epicAmountText, 
 					Language.GetLocalizedText("hero_legend"), 
 					() => {
 						UI.ShopUI.CloseChestPopup();
@@ -476,9 +476,9 @@ namespace Quanenex
 			}
 
 			int coinsReward = 0;
-			int amountReward = 80;
-			int amountReward2 = 30;
-			int amountReward3 = 10;
+			int commonAmountReward = 80;
+			int rareAmountReward = 30;
+			int epicAmountReward = 10;
 
 			Inventory.ReduceCoins(SUPER_CHEST_PRICE);
 
@@ -486,20 +486,20 @@ namespace Quanenex
 
 			List<string> CurrentClaimedCard = new List<string>();
 
-			CardRewardData CardReward = Data.SaveData.GenerateRandomCommonCard(amountReward);
-			CardReward.AdditionalStock = (amountReward);
+			CardRewardData CardReward = Data.SaveData.GenerateRandomCommonCard(commonAmountReward);
+			CardReward.AdditionalStock = (commonAmountReward);
 			CurrentClaimedCard.Add(CardReward.CardData.CardID);
 			CurrentCardReward.Add(CardReward);
 			
 			// The Rare card excludes the Common card's id. The Epic card below is drawn with no
 			// exclusion list.
-			CardRewardData CardReward_2 = Data.SaveData.GenerateRandomRareCard(amountReward2, CurrentClaimedCard);
-			CardReward_2.AdditionalStock = (amountReward2);
+			CardRewardData CardReward_2 = Data.SaveData.GenerateRandomRareCard(rareAmountReward, CurrentClaimedCard);
+			CardReward_2.AdditionalStock = (rareAmountReward);
 			CurrentClaimedCard.Add(CardReward_2.CardData.CardID);
 			CurrentCardReward.Add(CardReward_2);
 
-			CardRewardData CardReward_3 = Data.SaveData.GenerateRandomEpicCard(amountReward3);
-			CardReward_3.AdditionalStock = (amountReward3);
+			CardRewardData CardReward_3 = Data.SaveData.GenerateRandomEpicCard(epicAmountReward);
+			CardReward_3.AdditionalStock = (epicAmountReward);
 			// The claimed list is cleared after the Epic pick. Nothing later in this method reads
 			// it.
 			CurrentClaimedCard.Clear();
@@ -526,8 +526,8 @@ namespace Quanenex
 				amountReward *= (VIP.VipLevel-1);
 			}
 
-			string s1 = coinsReward.ToString();
-			string s2 = "X"+amountReward.ToString();
+			string coinsText = coinsReward.ToString();
+			string amountText = "X"+amountReward.ToString();
 
 			if (CurrentCardReward == null)
 				CurrentCardReward = new List<CardRewardData>();
@@ -535,10 +535,10 @@ namespace Quanenex
 			UI.ShopUI.OpenChestPopup(
 					Language.GetLocalizedText("chest_common"), 
 					CommonChestSprite, 
-					s1,
+					coinsText,
 					hargaChest,
 					true, 
-					s2, 
+					amountText, 
 					Language.GetLocalizedText("hero_common"), 
 					false, 
 					"", 
@@ -621,9 +621,9 @@ namespace Quanenex
 			int coinsReward = (int)(MiningManager.Instance.totalGpm*GPMIncomeMultiplier.Instance.MultiplierChest3);
 			// The Epic price constant doubles as the common card count, 200 before the VIP
 			// multiplier. At VIP 4 this is 600, split into 300 + 300.
-			int amountReward = EPIC_CHEST_PRICE;
-			int amountReward2 = 100;
-			int amountReward3 = 50;
+			int commonAmountReward = EPIC_CHEST_PRICE;
+			int rareAmountReward = 100;
+			int epicAmountReward = 50;
 
 			hargaChest = EPIC_CHEST_PRICE.ToString()+" Gems";
 			if(VIPFreeEpic)
@@ -632,15 +632,15 @@ namespace Quanenex
 			if(VIP.VipLevel>2)
 			{
 				coinsReward *= (VIP.VipLevel-1);
-				amountReward *= (VIP.VipLevel-1);
-				amountReward2 *= (VIP.VipLevel-1);
-				amountReward3 *= (VIP.VipLevel-1);
+				commonAmountReward *= (VIP.VipLevel-1);
+				rareAmountReward *= (VIP.VipLevel-1);
+				epicAmountReward *= (VIP.VipLevel-1);
 			}
 			
-			string s1 = coinsReward.ToString();
-			string s2 = "X"+amountReward.ToString();
-			string s3 = "X"+amountReward2.ToString();
-			string s4 = "X"+amountReward3.ToString();
+			string coinsText = coinsReward.ToString();
+			string commonAmountText = "X"+commonAmountReward.ToString();
+			string rareAmountText = "X"+rareAmountReward.ToString();
+			string epicAmountText = "X"+epicAmountReward.ToString();
 
 			if (CurrentCardReward == null)
 				CurrentCardReward = new List<CardRewardData>();
@@ -648,16 +648,16 @@ namespace Quanenex
 			UI.ShopUI.OpenChestPopup(
 					Language.GetLocalizedText("chest_legendary"), 
 					EpicChestSprite, 
-					s1,
+					coinsText,
 					hargaChest,
 					true, 
-					s2, 
+					commonAmountText, 
 					Language.GetLocalizedText("hero_common"), 
 					true, 
-					s3, 
+					rareAmountText, 
 					Language.GetLocalizedText("hero_rare"), 
 					true, 
-					s4, 
+					epicAmountText, 
 					Language.GetLocalizedText("hero_legend"), 
 					() => {
 						UI.ShopUI.CloseChestPopup();
@@ -686,16 +686,16 @@ namespace Quanenex
 			int coinsReward = (int)(MiningManager.Instance.totalGpm*GPMIncomeMultiplier.Instance.MultiplierChest3);
 			// These amounts must stay equal to the ones in GetEpicChest, because the popup showed
 			// those numbers.
-			int amountReward = EPIC_CHEST_PRICE;
-			int amountReward2 = 100;
-			int amountReward3 = 50;
+			int commonAmountReward = EPIC_CHEST_PRICE;
+			int rareAmountReward = 100;
+			int epicAmountReward = 50;
 
 			if(VIP.VipLevel>2)
 			{
 				coinsReward *= (VIP.VipLevel-1);
-				amountReward *= (VIP.VipLevel-1);
-				amountReward2 *= (VIP.VipLevel-1);
-				amountReward3 *= (VIP.VipLevel-1);
+				commonAmountReward *= (VIP.VipLevel-1);
+				rareAmountReward *= (VIP.VipLevel-1);
+				epicAmountReward *= (VIP.VipLevel-1);
 			}
 
 			// Same ordering as the Common chest: the flag decides charging before
@@ -714,33 +714,33 @@ namespace Quanenex
 
 			List<string> CurrentClaimedCard = new List<string>();
 
-			CardRewardData CardReward = Data.SaveData.GenerateRandomCommonCard(amountReward / 2);
-			CardReward.AdditionalStock = (amountReward / 2);
+			CardRewardData CardReward = Data.SaveData.GenerateRandomCommonCard(commonAmountReward / 2);
+			CardReward.AdditionalStock = (commonAmountReward / 2);
 			CurrentClaimedCard.Add(CardReward.CardData.CardID);
 			CurrentCardReward.Add(CardReward);
 
-			CardRewardData CardReward_2 = Data.SaveData.GenerateRandomCommonCard(amountReward / 2, CurrentClaimedCard);
-			CardReward_2.AdditionalStock = (amountReward / 2);
+			CardRewardData CardReward_2 = Data.SaveData.GenerateRandomCommonCard(commonAmountReward / 2, CurrentClaimedCard);
+			CardReward_2.AdditionalStock = (commonAmountReward / 2);
 			CurrentClaimedCard.Add(CardReward_2.CardData.CardID);
 			CurrentCardReward.Add(CardReward_2);
 
-			CardRewardData CardReward_3 = Data.SaveData.GenerateRandomRareCard(amountReward2 / 2);
-			CardReward_3.AdditionalStock = (amountReward2 / 2);
+			CardRewardData CardReward_3 = Data.SaveData.GenerateRandomRareCard(rareAmountReward / 2);
+			CardReward_3.AdditionalStock = (rareAmountReward / 2);
 			// The exclusion list is reset so the rare picks exclude only each other, not the
 			// common cards.
 			CurrentClaimedCard.Clear();
 			CurrentClaimedCard.Add(CardReward_3.CardData.CardID);
 			CurrentCardReward.Add(CardReward_3);
 
-			CardRewardData CardReward_4 = Data.SaveData.GenerateRandomRareCard(amountReward2 / 2, CurrentClaimedCard);
+			CardRewardData CardReward_4 = Data.SaveData.GenerateRandomRareCard(rareAmountReward / 2, CurrentClaimedCard);
 			// Integer halves drop a remainder when the count is odd. The base counts here are
 			// even, and multiplying by VipLevel - 1 keeps them even.
-			CardReward_4.AdditionalStock = (amountReward2 / 2);
+			CardReward_4.AdditionalStock = (rareAmountReward / 2);
 			CurrentClaimedCard.Add(CardReward_4.CardData.CardID);
 			CurrentCardReward.Add(CardReward_4);
 
-			CardRewardData CardReward_5 = Data.SaveData.GenerateRandomEpicCard(amountReward3);
-			CardReward_5.AdditionalStock = (amountReward3);
+			CardRewardData CardReward_5 = Data.SaveData.GenerateRandomEpicCard(epicAmountReward);
+			CardReward_5.AdditionalStock = (epicAmountReward);
 			CurrentClaimedCard.Add(CardReward_5.CardData.CardID);
 			CurrentCardReward.Add(CardReward_5);
 			
@@ -757,8 +757,8 @@ namespace Quanenex
 			int coinsReward = (int)(MiningManager.Instance.totalGpm*GPMIncomeMultiplier.Instance.MultiplierChest4);
 			// The Rare price constant is reused as the common card count, 150 before the
 			// multiplier, split into 75 + 75.
-			int amountReward = RARE_CHEST_PRICE;
-			int amountReward2 = 50;
+			int commonAmountReward = RARE_CHEST_PRICE;
+			int rareAmountReward = 50;
 
 			hargaChest = RARE_CHEST_PRICE.ToString()+" Gems";
 			if(VIPFreeRare)
@@ -767,24 +767,24 @@ namespace Quanenex
 			if(VIP.VipLevel>2)
 			{
 				coinsReward *= (VIP.VipLevel-1);
-				amountReward *= (VIP.VipLevel-1);
-				amountReward2 *= (VIP.VipLevel-1);
+				commonAmountReward *= (VIP.VipLevel-1);
+				rareAmountReward *= (VIP.VipLevel-1);
 			}
 
-			string s1 = coinsReward.ToString();
-			string s2 = "X"+amountReward.ToString();
-			string s3 = "X"+amountReward2.ToString();
+			string coinsText = coinsReward.ToString();
+			string commonAmountText = "X"+commonAmountReward.ToString();
+			string rareAmountText = "X"+rareAmountReward.ToString();
 
 			UI.ShopUI.OpenChestPopup(
 					Language.GetLocalizedText("chest_rare"), 
 					RareChestSprite, 
-					s1,
+					coinsText,
 					hargaChest,
 					true, 
-					s2, 
+					commonAmountText, 
 					Language.GetLocalizedText("hero_common"), 
 					true, 
-					s3, 
+					rareAmountText, 
 					Language.GetLocalizedText("hero_rare"), 
 					false, 
 					"", 
@@ -813,14 +813,14 @@ namespace Quanenex
 			}
 
 			int coinsReward = (int)(MiningManager.Instance.totalGpm*GPMIncomeMultiplier.Instance.MultiplierChest4);
-			int amountReward = RARE_CHEST_PRICE;
-			int amountReward2 = 50;
+			int commonAmountReward = RARE_CHEST_PRICE;
+			int rareAmountReward = 50;
 
 			if(VIP.VipLevel>2)
 			{
 				coinsReward *= (VIP.VipLevel-1);
-				amountReward *= (VIP.VipLevel-1);
-				amountReward2 *= (VIP.VipLevel-1);
+				commonAmountReward *= (VIP.VipLevel-1);
+				rareAmountReward *= (VIP.VipLevel-1);
 			}
 
 			if(!VIPFreeRare)
@@ -837,24 +837,24 @@ namespace Quanenex
 
 			List<string> CurrentClaimedCard = new List<string>();
 
-			CardRewardData CardReward = Data.SaveData.GenerateRandomCommonCard(amountReward / 2);
-			CardReward.AdditionalStock = (amountReward / 2);
+			CardRewardData CardReward = Data.SaveData.GenerateRandomCommonCard(commonAmountReward / 2);
+			CardReward.AdditionalStock = (commonAmountReward / 2);
 			CurrentClaimedCard.Add(CardReward.CardData.CardID);
 			CurrentCardReward.Add(CardReward);
 
-			CardRewardData CardReward_2 = Data.SaveData.GenerateRandomCommonCard(amountReward / 2, CurrentClaimedCard);
-			CardReward_2.AdditionalStock = (amountReward / 2);
+			CardRewardData CardReward_2 = Data.SaveData.GenerateRandomCommonCard(commonAmountReward / 2, CurrentClaimedCard);
+			CardReward_2.AdditionalStock = (commonAmountReward / 2);
 			CurrentClaimedCard.Add(CardReward_2.CardData.CardID);
 			CurrentCardReward.Add(CardReward_2);
 
-			CardRewardData CardReward_3 = Data.SaveData.GenerateRandomRareCard(amountReward2 / 2);
-			CardReward_3.AdditionalStock = (amountReward2 / 2);
+			CardRewardData CardReward_3 = Data.SaveData.GenerateRandomRareCard(rareAmountReward / 2);
+			CardReward_3.AdditionalStock = (rareAmountReward / 2);
 			CurrentClaimedCard.Clear();
 			CurrentClaimedCard.Add(CardReward_3.CardData.CardID);
 			CurrentCardReward.Add(CardReward_3);
 
-			CardRewardData CardReward_4 = Data.SaveData.GenerateRandomRareCard(amountReward2 / 2, CurrentClaimedCard);
-			CardReward_4.AdditionalStock = (amountReward2 / 2);
+			CardRewardData CardReward_4 = Data.SaveData.GenerateRandomRareCard(rareAmountReward / 2, CurrentClaimedCard);
+			CardReward_4.AdditionalStock = (rareAmountReward / 2);
 			CurrentClaimedCard.Add(CardReward_4.CardData.CardID);
 			CurrentCardReward.Add(CardReward_4);
 			
@@ -866,14 +866,14 @@ namespace Quanenex
 		public void GetJawaraChest()
 		{
 			int coinsReward = (int)(MiningManager.Instance.totalGpm*GPMIncomeMultiplier.Instance.MultiplierChest5);
-			string s1 = coinsReward.ToString();
+			string coinsText = coinsReward.ToString();
 			// The price is shown but not affected by VIP level, and the card count is a fixed 10.
-			string s2 = JAWARA_CHEST_PRICE.ToString()+" Gems";
+			string priceText = JAWARA_CHEST_PRICE.ToString()+" Gems";
 			UI.ShopUI.OpenChestPopup(
 					Language.GetLocalizedText("chest_warrior"), 
 					JawaraChestSprite, 
-					s1,
-					s2,
+					coinsText,
+					priceText,
 					true, 
 					"X10", 
 					Language.GetLocalizedText("hero_jawara"), 

@@ -45,40 +45,40 @@ namespace Quanenex
                 {
                     // Find returns null when no costume UI container has the saved name, and the
                     // next line would then throw; saved names must match container names exactly.
-                    CostumeDataCountainer dor = UI.DalangCostumUI.CostumeUIContainer.Find(f => f.name == Data.SaveData.UsedCostums.Kepala);
+                    CostumeDataCountainer container = UI.DalangCostumUI.CostumeUIContainer.Find(f => f.name == Data.SaveData.UsedCostums.Kepala);
                     
                      // The slot comes from the costume's own TipeAtribut, not from the saved
                      // field, so a costume saved under Kepala but typed as another slot replaces
                      // that other slot.
-                     OpenTatakan(dor.costumeItemUi.stats.TipeAtribut, dor.costumeItemUi.stats.namaCostum);
-                     DalangCostums.setKepala(dor.costumeItemUi.stats);
+                     OpenTatakan(container.costumeItemUi.stats.TipeAtribut, container.costumeItemUi.stats.namaCostum);
+                     DalangCostums.setKepala(container.costumeItemUi.stats);
                 }
 
 
                 if (Data.SaveData.UsedCostums.Badan != null)
                 {
-                    CostumeDataCountainer dor = UI.DalangCostumUI.CostumeUIContainer.Find(f => f.name == Data.SaveData.UsedCostums.Badan);
+                    CostumeDataCountainer container = UI.DalangCostumUI.CostumeUIContainer.Find(f => f.name == Data.SaveData.UsedCostums.Badan);
 
-                     OpenTatakan(dor.costumeItemUi.stats.TipeAtribut, dor.costumeItemUi.stats.namaCostum);
-                     DalangCostums.setBadan(dor.costumeItemUi.stats);
+                     OpenTatakan(container.costumeItemUi.stats.TipeAtribut, container.costumeItemUi.stats.namaCostum);
+                     DalangCostums.setBadan(container.costumeItemUi.stats);
                 }
 
 
                 if (Data.SaveData.UsedCostums.Tangan != null)
                 {
-                    CostumeDataCountainer dor = UI.DalangCostumUI.CostumeUIContainer.Find(f => f.name == Data.SaveData.UsedCostums.Tangan);
+                    CostumeDataCountainer container = UI.DalangCostumUI.CostumeUIContainer.Find(f => f.name == Data.SaveData.UsedCostums.Tangan);
                     
-                     OpenTatakan(dor.costumeItemUi.stats.TipeAtribut, dor.costumeItemUi.stats.namaCostum);
-                     DalangCostums.setTangan(dor.costumeItemUi.stats);
+                     OpenTatakan(container.costumeItemUi.stats.TipeAtribut, container.costumeItemUi.stats.namaCostum);
+                     DalangCostums.setTangan(container.costumeItemUi.stats);
                 }
 
 
                 if (Data.SaveData.UsedCostums.Kaki != null)
                 {
-                    CostumeDataCountainer dor = UI.DalangCostumUI.CostumeUIContainer.Find(f => f.name == Data.SaveData.UsedCostums.Kaki);
+                    CostumeDataCountainer container = UI.DalangCostumUI.CostumeUIContainer.Find(f => f.name == Data.SaveData.UsedCostums.Kaki);
                     
-                     OpenTatakan(dor.costumeItemUi.stats.TipeAtribut, dor.costumeItemUi.stats.namaCostum);
-                     DalangCostums.setKaki(dor.costumeItemUi.stats);
+                     OpenTatakan(container.costumeItemUi.stats.TipeAtribut, container.costumeItemUi.stats.namaCostum);
+                     DalangCostums.setKaki(container.costumeItemUi.stats);
                 }
 
             }
@@ -92,33 +92,33 @@ namespace Quanenex
         {
             for (int i = 0; i < GroupKepala.Count; i++)
             {
-                for (int II = 0; II < GroupKepala[i].acceccory.Length; II++)
+                for (int j = 0; j < GroupKepala[i].acceccory.Length; j++)
                 {
-                    GroupKepala[i].acceccory[II].SetActive(false);
+                    GroupKepala[i].acceccory[j].SetActive(false);
                 }
             }
 
             for (int i = 0; i < GroupBadan.Count; i++)
             {
-                for (int II = 0; II < GroupBadan[i].acceccory.Length; II++)
+                for (int j = 0; j < GroupBadan[i].acceccory.Length; j++)
                 {
-                    GroupBadan[i].acceccory[II].SetActive(false);
+                    GroupBadan[i].acceccory[j].SetActive(false);
                 }
             }
 
             for (int i = 0; i < GroupTangan.Count; i++)
             {
-                for (int II = 0; II < GroupTangan[i].acceccory.Length; II++)
+                for (int j = 0; j < GroupTangan[i].acceccory.Length; j++)
                 {
-                    GroupTangan[i].acceccory[II].SetActive(false);
+                    GroupTangan[i].acceccory[j].SetActive(false);
                 }
             }
 
             for (int i = 0; i < GroupKaki.Count; i++)
             {
-                for (int II = 0; II < GroupKaki[i].acceccory.Length; II++)
+                for (int j = 0; j < GroupKaki[i].acceccory.Length; j++)
                 {
-                    GroupKaki[i].acceccory[II].SetActive(false);
+                    GroupKaki[i].acceccory[j].SetActive(false);
                 }
             }
         }
@@ -133,9 +133,9 @@ namespace Quanenex
             {
                 for (int i = 0; i < GroupKepala.Count; i++)
                 {
-                    for (int II = 0; II < GroupKepala[i].acceccory.Length; II++)
+                    for (int j = 0; j < GroupKepala[i].acceccory.Length; j++)
                     {
-                        GroupKepala[i].acceccory[II].SetActive(false);
+                        GroupKepala[i].acceccory[j].SetActive(false);
                     }
                 }
 
@@ -153,9 +153,9 @@ namespace Quanenex
             {
                 for (int i = 0; i < GroupBadan.Count; i++)
                 {
-                    for (int II = 0; II < GroupBadan[i].acceccory.Length; II++)
+                    for (int j = 0; j < GroupBadan[i].acceccory.Length; j++)
                     {
-                        GroupBadan[i].acceccory[II].SetActive(false);
+                        GroupBadan[i].acceccory[j].SetActive(false);
                     }
                 }
 
@@ -171,9 +171,9 @@ namespace Quanenex
             {
                 for (int i = 0; i < GroupTangan.Count; i++)
                 {
-                    for (int II = 0; II < GroupTangan[i].acceccory.Length; II++)
+                    for (int j = 0; j < GroupTangan[i].acceccory.Length; j++)
                     {
-                        GroupTangan[i].acceccory[II].SetActive(false);
+                        GroupTangan[i].acceccory[j].SetActive(false);
                     }
                 }
 
@@ -189,9 +189,9 @@ namespace Quanenex
             {
                 for (int i = 0; i < GroupKaki.Count; i++)
                 {
-                    for (int II = 0; II < GroupKaki[i].acceccory.Length; II++)
+                    for (int j = 0; j < GroupKaki[i].acceccory.Length; j++)
                     {
-                        GroupKaki[i].acceccory[II].SetActive(false);
+                        GroupKaki[i].acceccory[j].SetActive(false);
                     }
                 }
 

@@ -119,8 +119,7 @@ namespace Quanenex
         {
             if(SaveData.dailyRewardCounter == id)
             { 
-                // Coin is scaled by income per minute and truncated, e.g. coin 10 with totalGpm
-                // 3.75 gives 37.
+                // Coin is scaled by income per minute, e.g. coin 10 with totalGpm 4 gives 40.
                 float totalGold = theReward[id].coin * MiningManager.Instance.totalGpm;
                 int totalCoin = (int)totalGold;
                 int setGem = theReward[id].gems; // manual set

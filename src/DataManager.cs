@@ -231,18 +231,18 @@ namespace Quanenex
 
 		public CardRewardData GenerateFreeRandomCard(int StockAmount, List<string> CharacterSkip = null)
 		{
-			bool _isCharacter = false;
+			bool _newCard = false;
 
 			float _random = UnityEngine.Random.value;
 			if (_random > 0.85f)
 			{
-				_isCharacter = true;
+				_newCard = true;
 			}
 
 			float _randomRank = UnityEngine.Random.value;
 			if (_randomRank > 0.6)
 			{
-				bool _hasSkill = false;
+				bool _skipHasSpell = false;
 				if (CharacterSkip != null)
 				{
 					if (CharacterSkip.Count != 0)
@@ -251,180 +251,180 @@ namespace Quanenex
 						{
 							if (GlobalManager.Instance.m_Resource.GetSpellResource(CharacterSkip[i]) != null)
 							{
-								_hasSkill = true;
+								_skipHasSpell = true;
 							}
 						}
 					}
 				}
 				
-				if (_hasSkill)
+				if (_skipHasSpell)
 				{
-					return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
+					return GenerateRandomCharacterCard(_newCard, CharacterRank.Common, StockAmount, CharacterSkip);
 				}
 				else
 				{
-					return GenerateRandomSpellCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
+					return GenerateRandomSpellCard(_newCard, CharacterRank.Common, StockAmount, CharacterSkip);
 				}
 			}
 
-			return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
+			return GenerateRandomCharacterCard(_newCard, CharacterRank.Common, StockAmount, CharacterSkip);
 		}
 
 		public CardRewardData GenerateRandomCommonCard(int StockAmount, List<string> CharacterSkip = null)
 		{
-			bool _isCharacter = false;
+			bool _newCard = false;
 
 			float _random = UnityEngine.Random.value;
 			if (_random > 0.5f)
 			{
-				_isCharacter = true;
+				_newCard = true;
 			}
 
 			float _randomRank = UnityEngine.Random.value;
 			if (_randomRank > 0.9f)
 			{
-				bool _hasSkill = false;
+				bool _skipHasSpell = false;
 				if (CharacterSkip != null)
 				{
 					for (int i = 0; i < CharacterSkip.Count; i++)
 					{
 						if (GlobalManager.Instance.m_Resource.GetSpellResource(CharacterSkip[i]) != null)
 						{
-							_hasSkill = true;
+							_skipHasSpell = true;
 						}
 					}
 				}
 				
-				if (_hasSkill)
+				if (_skipHasSpell)
 				{
-					return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
+					return GenerateRandomCharacterCard(_newCard, CharacterRank.Common, StockAmount, CharacterSkip);
 				}
 				else
 				{
-					return GenerateRandomSpellCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
+					return GenerateRandomSpellCard(_newCard, CharacterRank.Common, StockAmount, CharacterSkip);
 				}
 			}
 
-			return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Common, StockAmount, CharacterSkip);
+			return GenerateRandomCharacterCard(_newCard, CharacterRank.Common, StockAmount, CharacterSkip);
 		}
 
 		public CardRewardData GenerateRandomEpicCard(int StockAmount, List<string> CharacterSkip = null)
 		{
-			bool _isCharacter = false;
+			bool _newCard = false;
 
 			float _random = UnityEngine.Random.value;
 			if (_random > 0.5f)
 			{
-				_isCharacter = true;
+				_newCard = true;
 			}
 
 			float _randomRank = UnityEngine.Random.value;
 			if (_randomRank > 0.9f)
 			{
-				bool _hasSkill = false;
+				bool _skipHasSpell = false;
 				if (CharacterSkip != null)
 				{
 					for (int i = 0; i < CharacterSkip.Count; i++)
 					{
 						if (GlobalManager.Instance.m_Resource.GetSpellResource(CharacterSkip[i]) != null)
 						{
-							_hasSkill = true;
+							_skipHasSpell = true;
 						}
 					}
 				}
 				
-				if (_hasSkill)
+				if (_skipHasSpell)
 				{
-					return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Epic, StockAmount, CharacterSkip);
+					return GenerateRandomCharacterCard(_newCard, CharacterRank.Epic, StockAmount, CharacterSkip);
 				}
 				else
 				{
-					return GenerateRandomSpellCard(_isCharacter, CharacterRank.Epic, StockAmount, CharacterSkip);
+					return GenerateRandomSpellCard(_newCard, CharacterRank.Epic, StockAmount, CharacterSkip);
 				}
 			}
 
-			return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Epic, StockAmount, CharacterSkip);
+			return GenerateRandomCharacterCard(_newCard, CharacterRank.Epic, StockAmount, CharacterSkip);
 		}
 
 		public CardRewardData GenerateRandomJawaraCard(int StockAmount, List<string> CharacterSkip = null)
 		{
-			bool _isCharacter = false;
+			bool _newCard = false;
 
 			float _random = UnityEngine.Random.value;
 			if (_random > 0.5f)
 			{
-				_isCharacter = true;
+				_newCard = true;
 			}
 
 			float _randomRank = UnityEngine.Random.value;
 			if (_randomRank > 0.9f)
 			{
-				bool _hasSkill = false;
+				bool _skipHasSpell = false;
 				if (CharacterSkip != null)
 				{
 					for (int i = 0; i < CharacterSkip.Count; i++)
 					{
 						if (GlobalManager.Instance.m_Resource.GetSpellResource(CharacterSkip[i]) != null)
 						{
-							_hasSkill = true;
+							_skipHasSpell = true;
 						}
 					}
 				}
 
 				if (GlobalManager.Instance.m_Resource.GetRankedSpellResourceList(CharacterRank.Jawara) == null)
 				{
-					_hasSkill = true;
+					_skipHasSpell = true;
 				}
 				
-				if (_hasSkill)
+				if (_skipHasSpell)
 				{
-					return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Jawara, StockAmount, CharacterSkip);
+					return GenerateRandomCharacterCard(_newCard, CharacterRank.Jawara, StockAmount, CharacterSkip);
 				}
 				else
 				{
-					return GenerateRandomSpellCard(_isCharacter, CharacterRank.Jawara, StockAmount, CharacterSkip);
+					return GenerateRandomSpellCard(_newCard, CharacterRank.Jawara, StockAmount, CharacterSkip);
 				}
 			}
 
-			return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Jawara, StockAmount, CharacterSkip);
+			return GenerateRandomCharacterCard(_newCard, CharacterRank.Jawara, StockAmount, CharacterSkip);
 		}
 
 		public CardRewardData GenerateRandomRareCard(int StockAmount, List<string> CharacterSkip = null)
 		{
-			bool _isCharacter = false;
+			bool _newCard = false;
 
 			float _random = UnityEngine.Random.value;
 			if (_random > 0.5f)
 			{
-				_isCharacter = true;
+				_newCard = true;
 			}
 
 			float _randomRank = UnityEngine.Random.value;
 			if (_randomRank > 0.9f)
 			{
-				bool _hasSkill = false;
+				bool _skipHasSpell = false;
 				if (CharacterSkip != null)
 				{
 					for (int i = 0; i < CharacterSkip.Count; i++)
 					{
 						if (GlobalManager.Instance.m_Resource.GetSpellResource(CharacterSkip[i]) != null)
 						{
-							_hasSkill = true;
+							_skipHasSpell = true;
 						}
 					}
 				}
 				
-				if (_hasSkill)
+				if (_skipHasSpell)
 				{
-					return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Rare, StockAmount, CharacterSkip);
+					return GenerateRandomCharacterCard(_newCard, CharacterRank.Rare, StockAmount, CharacterSkip);
 				}
 				else
 				{
-					return GenerateRandomSpellCard(_isCharacter, CharacterRank.Rare, StockAmount, CharacterSkip);
+					return GenerateRandomSpellCard(_newCard, CharacterRank.Rare, StockAmount, CharacterSkip);
 				}
 			}
 
-			return GenerateRandomCharacterCard(_isCharacter, CharacterRank.Rare, StockAmount, CharacterSkip);
+			return GenerateRandomCharacterCard(_newCard, CharacterRank.Rare, StockAmount, CharacterSkip);
 		}
 
 		private CardRewardData GenerateRandomCharacterCard(bool newCard, CharacterRank _rank, int _stock, List<string> CharacterSkip)
@@ -483,8 +483,6 @@ namespace Quanenex
 				{
 					int _randomIndex = UnityEngine.Random.Range(0, _rankedCharacterList.Count);
 
-					int rewardCount = 0;
-					rewardCount = _stock;
 
 					if(CardInventory.Exists(c => c.CardID == _rankedCharacterList[_randomIndex].ID))
 					{
@@ -494,21 +492,19 @@ namespace Quanenex
 					{
 						cardData.NewCard = true;
 					}
-					_card = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Character, rewardCount);
+					_card = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Character, _stock);
 
 					_cardData = new CardData();
 					_cardData.CardID = _card.CardID;
 					_cardData.CardLevel = _card.CardLevel;
 					_cardData.CardType = CardType.Character;
-					_cardData.CardStock = new Currency(rewardCount);
+					_cardData.CardStock = new Currency(_stock);
 				}
 				//give same card
 				else
 				{
 					int _randomIndex = UnityEngine.Random.Range(0, _ownedCharacter.Count);
 
-					int rewardCount = 0;
-					rewardCount = _stock;
 
 					if(CardInventory.Exists(c => c.CardID == _ownedCharacter[_randomIndex].ID))
 					{
@@ -519,13 +515,13 @@ namespace Quanenex
 						cardData.NewCard = true;
 					}
 
-					_card = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Character, rewardCount);
+					_card = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Character, _stock);
 
 					_cardData = new CardData();
 					_cardData.CardID = _card.CardID;
 					_cardData.CardLevel = _card.CardLevel;
 					_cardData.CardType = CardType.Character;
-					_cardData.CardStock = new Currency(rewardCount);
+					_cardData.CardStock = new Currency(_stock);
 				}
 			}
 			//same card
@@ -535,8 +531,6 @@ namespace Quanenex
 				{
 					int _randomIndex = UnityEngine.Random.Range(0, _ownedCharacter.Count);
 
-					int rewardCount = 0;
-					rewardCount = _stock;
 
 					if(CardInventory.Exists(c => c.CardID == _ownedCharacter[_randomIndex].ID))
 					{
@@ -547,20 +541,18 @@ namespace Quanenex
 						cardData.NewCard = true;
 					}
 
-					_card = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Character, rewardCount);
+					_card = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Character, _stock);
 
 					_cardData = new CardData();
 					_cardData.CardID = _card.CardID;
 					_cardData.CardLevel = _card.CardLevel;
 					_cardData.CardType = CardType.Character;
-					_cardData.CardStock = new Currency(rewardCount);
+					_cardData.CardStock = new Currency(_stock);
 				}
 				else
 				{
 					int _randomIndex = UnityEngine.Random.Range(0, _rankedCharacterList.Count);
 
-					int rewardCount = 0;
-					rewardCount = _stock;
 
 					if(CardInventory.Exists(c => c.CardID == _rankedCharacterList[_randomIndex].ID))
 					{
@@ -571,13 +563,13 @@ namespace Quanenex
 						cardData.NewCard = true;
 					}
 
-					_card = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Character, rewardCount);
+					_card = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Character, _stock);
 
 					_cardData = new CardData();
 					_cardData.CardID = _card.CardID;
 					_cardData.CardLevel = _card.CardLevel;
 					_cardData.CardType = CardType.Character;
-					_cardData.CardStock = new Currency(rewardCount);
+					_cardData.CardStock = new Currency(_stock);
 				}
 			}
 
@@ -589,20 +581,20 @@ namespace Quanenex
 		private CardRewardData GenerateRandomSpellCard(bool newCard, CharacterRank _rank, int _stock, List<string> CharacterSkip)
 		{
 			CardRewardData cardData = new CardRewardData();
-			List<SpellBehavior> _ownedCharacter = new List<SpellBehavior>();
-			List<SpellBehavior> _rankedCharacterList = GlobalManager.Instance.m_Resource.GetRankedSpellResourceList(_rank);
+			List<SpellBehavior> _ownedSpells = new List<SpellBehavior>();
+			List<SpellBehavior> _rankedSpellList = GlobalManager.Instance.m_Resource.GetRankedSpellResourceList(_rank);
 
-			for (int i = 0; i < _rankedCharacterList.Count; i++)
+			for (int i = 0; i < _rankedSpellList.Count; i++)
 			{
-				if (HasCard(_rankedCharacterList[i].ID))
+				if (HasCard(_rankedSpellList[i].ID))
 				{
-					_ownedCharacter.Add(_rankedCharacterList[i]);
+					_ownedSpells.Add(_rankedSpellList[i]);
 				}
 			}
 
-			for (int i = 0; i < _ownedCharacter.Count; i++)
+			for (int i = 0; i < _ownedSpells.Count; i++)
 			{
-				_rankedCharacterList.Remove(_ownedCharacter[i]);
+				_rankedSpellList.Remove(_ownedSpells[i]);
 			}
 
 			if(CharacterSkip != null)
@@ -610,21 +602,21 @@ namespace Quanenex
 				int i = 0;
 				while(i < CharacterSkip.Count)
 				{
-					if (_rankedCharacterList.Exists(c => c.ID == CharacterSkip[i]))
+					if (_rankedSpellList.Exists(c => c.ID == CharacterSkip[i]))
 					{
-						if(_rankedCharacterList.Count > 1)
+						if(_rankedSpellList.Count > 1)
 						{
-							int Index = _rankedCharacterList.FindIndex(c => c.ID == CharacterSkip[i]);
-							_rankedCharacterList.RemoveAt(Index);
+							int Index = _rankedSpellList.FindIndex(c => c.ID == CharacterSkip[i]);
+							_rankedSpellList.RemoveAt(Index);
 						}
 					}
 
-					if (_ownedCharacter.Exists(c => c.ID == CharacterSkip[i]))
+					if (_ownedSpells.Exists(c => c.ID == CharacterSkip[i]))
 					{
-						if(_ownedCharacter.Count > 1)
+						if(_ownedSpells.Count > 1)
 						{
-							int Index = _ownedCharacter.FindIndex(c => c.ID == CharacterSkip[i]);
-							_ownedCharacter.RemoveAt(Index);
+							int Index = _ownedSpells.FindIndex(c => c.ID == CharacterSkip[i]);
+							_ownedSpells.RemoveAt(Index);
 						}
 					}
 
@@ -639,13 +631,11 @@ namespace Quanenex
 			if (newCard)
 			{
 				//has new card
-				if (_rankedCharacterList.Count != 0)
+				if (_rankedSpellList.Count != 0)
 				{
-					int _randomIndex = UnityEngine.Random.Range(0, _rankedCharacterList.Count);
+					int _randomIndex = UnityEngine.Random.Range(0, _rankedSpellList.Count);
 
-					int rewardCount = 0;
-					rewardCount = _stock;
-					if(CardInventory.Exists(c => c.CardID == _rankedCharacterList[_randomIndex].ID))
+					if(CardInventory.Exists(c => c.CardID == _rankedSpellList[_randomIndex].ID))
 					{
 						
 					}
@@ -654,22 +644,20 @@ namespace Quanenex
 						cardData.NewCard = true;
 					}
 
-					_card = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Spell, rewardCount);
+					_card = AddCard(_rankedSpellList[_randomIndex].ID, CardType.Spell, _stock);
 
 					_cardData = new CardData();
 					_cardData.CardID = _card.CardID;
 					_cardData.CardLevel = _card.CardLevel;
 					_cardData.CardType = CardType.Spell;
-					_cardData.CardStock = new Currency(rewardCount);
+					_cardData.CardStock = new Currency(_stock);
 				}
 				//give same card
 				else
 				{
-					int _randomIndex = UnityEngine.Random.Range(0, _ownedCharacter.Count);
+					int _randomIndex = UnityEngine.Random.Range(0, _ownedSpells.Count);
 
-					int rewardCount = 0;
-					rewardCount = _stock;
-					if(CardInventory.Exists(c => c.CardID == _ownedCharacter[_randomIndex].ID))
+					if(CardInventory.Exists(c => c.CardID == _ownedSpells[_randomIndex].ID))
 					{
 						
 					}
@@ -678,25 +666,23 @@ namespace Quanenex
 						cardData.NewCard = true;
 					}
 
-					_card = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Spell, rewardCount);
+					_card = AddCard(_ownedSpells[_randomIndex].ID, CardType.Spell, _stock);
 
 					_cardData = new CardData();
 					_cardData.CardID = _card.CardID;
 					_cardData.CardLevel = _card.CardLevel;
 					_cardData.CardType = CardType.Spell;
-					_cardData.CardStock = new Currency(rewardCount);
+					_cardData.CardStock = new Currency(_stock);
 				}
 			}
 			//same card
 			else
 			{
-				if (_ownedCharacter.Count != 0)
+				if (_ownedSpells.Count != 0)
 				{
-					int _randomIndex = UnityEngine.Random.Range(0, _ownedCharacter.Count);
+					int _randomIndex = UnityEngine.Random.Range(0, _ownedSpells.Count);
 
-					int rewardCount = 0;
-					rewardCount = _stock;
-					if(CardInventory.Exists(c => c.CardID == _ownedCharacter[_randomIndex].ID))
+					if(CardInventory.Exists(c => c.CardID == _ownedSpells[_randomIndex].ID))
 					{
 						
 					}
@@ -705,21 +691,19 @@ namespace Quanenex
 						cardData.NewCard = true;
 					}
 
-					_card = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Spell, rewardCount);
+					_card = AddCard(_ownedSpells[_randomIndex].ID, CardType.Spell, _stock);
 
 					_cardData = new CardData();
 					_cardData.CardID = _card.CardID;
 					_cardData.CardLevel = _card.CardLevel;
 					_cardData.CardType = CardType.Spell;
-					_cardData.CardStock = new Currency(rewardCount);
+					_cardData.CardStock = new Currency(_stock);
 				}
 				else
 				{
-					int _randomIndex = UnityEngine.Random.Range(0, _rankedCharacterList.Count);
+					int _randomIndex = UnityEngine.Random.Range(0, _rankedSpellList.Count);
 
-					int rewardCount = 0;
-					rewardCount = _stock;
-					if(CardInventory.Exists(c => c.CardID == _rankedCharacterList[_randomIndex].ID))
+					if(CardInventory.Exists(c => c.CardID == _rankedSpellList[_randomIndex].ID))
 					{
 						
 					}
@@ -728,13 +712,13 @@ namespace Quanenex
 						cardData.NewCard = true;
 					}
 
-					_card = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Spell, rewardCount);
+					_card = AddCard(_rankedSpellList[_randomIndex].ID, CardType.Spell, _stock);
 
 					_cardData = new CardData();
 					_cardData.CardID = _card.CardID;
 					_cardData.CardLevel = _card.CardLevel;
 					_cardData.CardType = CardType.Spell;
-					_cardData.CardStock = new Currency(rewardCount);
+					_cardData.CardStock = new Currency(_stock);
 				}
 			}
 			

@@ -238,8 +238,7 @@ namespace Quanenex
                     Hp += _CharResource.GetStats().Health;
                     if (cardLevel > 1) {
                         for (int x = 1; x < cardLevel; x++) {
-                            var plus = (Hp * _CharResource.GetStats().HealthMultiplier);
-                            Hp += plus;
+                            Hp += Hp * _CharResource.GetStats().HealthMultiplier;
                         }
                     }
 
@@ -267,32 +266,31 @@ namespace Quanenex
 
                     
                     // Attack compounds in the same way as health, using AttackMultiplier.
-                    float Airising = 0;
-                    Airising += _CharResource.GetStats().Attack;
+                    float Atk = 0;
+                    Atk += _CharResource.GetStats().Attack;
                     if (cardLevel > 1)
                     {
                         for (int x = 1; x < cardLevel; x++)
                         {
-                            var plus = (Airising * _CharResource.GetStats().AttackMultiplier);
-                            Airising += plus;
+                            Atk += Atk * _CharResource.GetStats().AttackMultiplier;
                         }
                     }
 
-                    float AirisingPlus = 0;
+                    float AtkPlus = 0;
                     if (cardLevel < 40)
                     {
-                        AirisingPlus = (Airising * _CharResource.GetStats().AttackMultiplier);
+                        AtkPlus = (Atk * _CharResource.GetStats().AttackMultiplier);
                     }
 
                     if(_Player){
-                        Attack.text = Mathf.RoundToInt(DalangCostums.getDamageEffect(Airising,this.Class.text)).ToString();
+                        Attack.text = Mathf.RoundToInt(DalangCostums.getDamageEffect(Atk,this.Class.text)).ToString();
                     }else{
-                        Attack.text = Mathf.RoundToInt(Airising).ToString();
+                        Attack.text = Mathf.RoundToInt(Atk).ToString();
                     }
 
-                    if (AirisingPlus > 0)
+                    if (AtkPlus > 0)
                     {
-                        AttackPlus.text = "  +" + Mathf.RoundToInt(AirisingPlus).ToString();
+                        AttackPlus.text = "  +" + Mathf.RoundToInt(AtkPlus).ToString();
                     }
                     else
                     {
@@ -390,21 +388,17 @@ namespace Quanenex
                     // becomes 500 or 250. Other levels pay full price.
                     if (VIP.VipLevel == 4)
                     {
-                        float disc = ((float)CurrentUpgradePrice * 0.5f);
-                        CurrentUpgradePrice -= Mathf.RoundToInt(disc);
+                        CurrentUpgradePrice -= Mathf.RoundToInt(CurrentUpgradePrice * 0.5f);
                     }
                     else if (VIP.VipLevel == 5)
                     {
-                        float disc = ((float)CurrentUpgradePrice * 0.75f);
-                        CurrentUpgradePrice -= Mathf.RoundToInt(disc);
+                        CurrentUpgradePrice -= Mathf.RoundToInt(CurrentUpgradePrice * 0.75f);
                     }
 
                     _SkillResources = new List<CharacterSkillResource>();
 
                     for (int i = 0; i < _CharResource.GetStats().Skills.Count; i++) {
-                        var SkillRes = Resources.GetSkill(_CharResource.GetStats().Skills[i].SkillID);
-
-                        _SkillResources.Add(SkillRes);
+                        _SkillResources.Add(Resources.GetSkill(_CharResource.GetStats().Skills[i].SkillID));
                     }
 
                     // Skill slots are filled by index, so SkillsImage, SkillCardUI and
@@ -464,8 +458,7 @@ namespace Quanenex
                     Dps += _SpellResource.GetStats().Attack;
                     if (cardLevel > 1) {
                         for (int x = 1; x < cardLevel; x++) {
-                            var plus = (Dps * _SpellResource.GetStats().AttackMultiplier);
-                            Dps += plus;
+                            Dps += Dps * _SpellResource.GetStats().AttackMultiplier;
                         }
                     }
 
@@ -552,13 +545,11 @@ namespace Quanenex
                     CurrentUpgradePrice = Resources.CharacterResource.GetCardUpgradePrice(_SpellResource.GetStats().Rank, cardLevel);
                     if (VIP.VipLevel == 4)
                     {
-                        float disc = ((float)CurrentUpgradePrice * 0.5f);
-                        CurrentUpgradePrice -= Mathf.RoundToInt(disc);
+                        CurrentUpgradePrice -= Mathf.RoundToInt(CurrentUpgradePrice * 0.5f);
                     }
                     else if (VIP.VipLevel == 5)
                     {
-                        float disc = ((float)CurrentUpgradePrice * 0.75f);
-                        CurrentUpgradePrice -= Mathf.RoundToInt(disc);
+                        CurrentUpgradePrice -= Mathf.RoundToInt(CurrentUpgradePrice * 0.75f);
                     }
                 }
             }
@@ -580,9 +571,7 @@ namespace Quanenex
 
             // With a requirement of 0 the division gives Infinity or NaN; a bar fill amount is
             // clamped to 0..1.
-            float fillAmount = (float)_data.CardStock.DisplayLong / (float)Requirement;
-
-            LevelUpdateRequirementBar.fillAmount = fillAmount;
+            LevelUpdateRequirementBar.fillAmount = (float)_data.CardStock.DisplayLong / Requirement;
 
             if (_available) {
                 LevelFrameBuyButton.gameObject.SetActive(true);

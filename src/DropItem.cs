@@ -129,7 +129,6 @@ namespace Quanenex
         }
 
         public void ShowDropItem(Vector2 DropPosition) {
-            Vector2 temp = DropPosition;
             // kemungkinan drop 30%
             float ran = UnityEngine.Random.value;
             // With the default chanceDrop of .3, a drop happens when Random.value is 0.3 or lower,
@@ -152,7 +151,7 @@ namespace Quanenex
                     {
                         // Recurses with a fresh chance roll, so a rejected type can still produce
                         // another drop at a lower overall rate.
-                        ShowDropItem(temp);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (id == 1)
@@ -164,7 +163,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(temp);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (id == 2)
@@ -175,7 +174,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(temp);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (id == 3)
@@ -186,7 +185,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(temp);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (id == 4)
@@ -197,7 +196,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(temp);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (id == 5)
@@ -208,7 +207,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(temp);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (id == 6)
@@ -219,12 +218,12 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(temp);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else
                 {
-                    ShowDropItem(temp);
+                    ShowDropItem(DropPosition);
                 }
             }
         }

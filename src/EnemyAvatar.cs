@@ -117,10 +117,10 @@ namespace Quanenex
             if (CharacterSpawnQueued && Mana >= SpawnQueueManaRequirement)
             {
                 // Assumes the queued ID is in Cooldowns; Find returns null otherwise.
-                EnemyCooldown character = Cooldowns.Find(c => c.ID == SpawnQueueCharacterID);
-                if (character.Cooldown <= 0)
+                EnemyCooldown cooldown = Cooldowns.Find(c => c.ID == SpawnQueueCharacterID);
+                if (cooldown.Cooldown <= 0)
                 {
-                    character.Cooldown = character.StartingCooldown;
+                    cooldown.Cooldown = cooldown.StartingCooldown;
                     CharacterSpawnQueued = false;
                     SpawnCharacter(SpawnQueueCharacterID);
                     // Starts a 0.5 second delay that counts down only after the spawn coroutine
@@ -141,8 +141,8 @@ namespace Quanenex
 
             if (spawnSpell && Mana >= SpawnQueueManaRequirement)
             {
-                EnemyCooldown character = Cooldowns.Find(c => c.ID == SPawnQueueSpellID);
-                if (character.Cooldown <= 0)
+                EnemyCooldown cooldown = Cooldowns.Find(c => c.ID == SPawnQueueSpellID);
+                if (cooldown.Cooldown <= 0)
                 {
                     // A spell is held back while the player has no units, and a character is
                     // queued instead.
@@ -152,7 +152,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        character.Cooldown = character.StartingCooldown;
+                        cooldown.Cooldown = cooldown.StartingCooldown;
                         spawnSpell = false;
                         ActivateSpell(SPawnQueueSpellID);
                         SpawnNextCharacterQueue();
@@ -280,7 +280,7 @@ namespace Quanenex
                 c.StartingCooldown = PlayerCharacterData[i].CharacterData.GetStats().GetCooldown(PlayerCharacterData[i].Level, true);
                 c.Cooldown = 0f;
                 c.CardType = CardType.Character;
-                c.ManaUsage = (float)PlayerCharacterData[i].CharacterData.GetStats().getManaUsage(true);
+                c.ManaUsage = PlayerCharacterData[i].CharacterData.GetStats().getManaUsage(true);
 
                 Cooldowns.Add(c);
             }
@@ -300,8 +300,7 @@ namespace Quanenex
 
             // Opens with a random tanker when the deck has one, then plans the next play from
             // that.
-            bool spawned = SpawnFirstTanker();
-            if (spawned)
+            if (SpawnFirstTanker())
             {
                 SpawnNextCharacterAfterTanker();
             }
@@ -317,12 +316,12 @@ namespace Quanenex
         public virtual bool SpawnFirstTanker()
         {
             bool success = false;
-            var tanker = PlayerCharacterData.FindAll(t => t.CharacterData.GetType() == typeof(TankerCharacter));
-            if (tanker.Count > 0)
+            var tankers = PlayerCharacterData.FindAll(t => t.CharacterData.GetType() == typeof(TankerCharacter));
+            if (tankers.Count > 0)
             {
-                int randomIndex = Random.Range(0, tanker.Count);
-                SpawnCharacter(tanker[randomIndex].CharacterData.ID);
-                EnemyCooldown enemyCooldown = Cooldowns.Find(c => c.ID == tanker[randomIndex].CharacterData.ID);
+                int randomIndex = Random.Range(0, tankers.Count);
+                SpawnCharacter(tankers[randomIndex].CharacterData.ID);
+                EnemyCooldown enemyCooldown = Cooldowns.Find(c => c.ID == tankers[randomIndex].CharacterData.ID);
                 // Assumes the tanker's ID was added to Cooldowns above.
                 enemyCooldown.Cooldown = enemyCooldown.StartingCooldown;
                 success = true;
@@ -430,12 +429,12 @@ namespace Quanenex
 
             Mana -= PlayerSpellData[_index].SpellData.GetStats().getManaUsage(true);
 
-            SpellBehavior character = Battle.GetSpell(PlayerSpellData[_index].SpellData.ID);
+            SpellBehavior spell = Battle.GetSpell(PlayerSpellData[_index].SpellData.ID);
             // Enemy spells are always placed at the same fixed position.
-            character.transform.position = new Vector3(0, -2, 0);
-            character.Tag = "Enemy";
-            character.transform.gameObject.SetActive(true);
-            character.Initialize(PlayerSpellData[_index].Level);
+            spell.transform.position = new Vector3(0, -2, 0);
+            spell.Tag = "Enemy";
+            spell.transform.gameObject.SetActive(true);
+            spell.Initialize(PlayerSpellData[_index].Level);
 
             return true;
         }
@@ -443,8 +442,7 @@ namespace Quanenex
         public override void RefreshHealthBar()
         {
             // Health over starting health, e.g. 25 of 100 fills a quarter.
-            float _fill = Health / StartingHealth;
-            Battle.BattleUI.EnemyHUD.CharacterHealthBar.fillAmount = _fill;
+            Battle.BattleUI.EnemyHUD.CharacterHealthBar.fillAmount = Health / StartingHealth;
         }
 
         public override void SetDead()

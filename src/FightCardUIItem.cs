@@ -66,9 +66,7 @@ namespace Quanenex {
 
                     LevelBarText.text = cardStock.ToString() + "/" + requirement.ToString();
 
-                    float fillAmount = (float)cardStock / (float)requirement;
-
-                    LevelBar.fillAmount = fillAmount;
+                    LevelBar.fillAmount = (float)cardStock / requirement;
 
                     LevelUpgradeIcon.SetActive(cardStock >= requirement ? true : false);
                 }

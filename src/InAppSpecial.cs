@@ -99,14 +99,14 @@ namespace Quanenex
                 imageLink = DynApp.imageUrlEng;
             }
 
-                Texture2D temp = new Texture2D(0, 0);
+                Texture2D texture = new Texture2D(0, 0);
                 WWW www = new WWW(imageLink);
                 yield return www;
                 // A failed download leaves imageLoaded false, so the next call tries again.
                 if (!string.IsNullOrEmpty(www.error)) yield break;
                 // The sprite uses the downloaded texture's full size with a centered pivot.
-                temp = www.texture;
-                downloadedSprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
+                texture = www.texture;
+                downloadedSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 UI.ShopDynamic.SpecialBanner.sprite = downloadedSprite;
                 // Set only after the sprite is assigned, so a download still in progress can be
                 // started again.

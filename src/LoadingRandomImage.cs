@@ -10,8 +10,7 @@ namespace Quanenex
         {
             // The int Random.Range excludes its upper bound, giving a valid index 0 to Length-1;
             // an empty array makes loadLoadingObject throw.
-            var random = Random.Range(0, LoadingObject.Length);
-            loadLoadingObject(random);
+            loadLoadingObject(Random.Range(0, LoadingObject.Length));
         }
 
         /// <summary>

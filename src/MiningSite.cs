@@ -212,15 +212,15 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// id 1 upgrades GPM, any other value capacity. The cost formula must match
+        /// Type 1 upgrades GPM, any other value capacity. The cost formula must match
         /// openPanelAction's so the button shows what is charged.
         /// </summary>
-        public void Upgrade(int id)
+        public void Upgrade(int _upgradeType)
         {
             int currentLevel = 0;
             int upgrade = 0;
 
-            if (id == 1)
+            if (_upgradeType == 1)
             {
                 currentLevel = levelGPM;
                 upgrade = hargaUpgradeDefault;
@@ -233,7 +233,7 @@ namespace Quanenex
 
             if (currentLevel < 20)
             {
-                if (id == 1)
+                if (_upgradeType == 1)
                 {
                     for (int i = 1; i < (levelGPM + 1); i++)
                     {
@@ -252,7 +252,7 @@ namespace Quanenex
                 {
                     Inventory.ReduceCoins(upgrade);
 
-                    if (id == 1)
+                    if (_upgradeType == 1)
                     {
                         Initialize(levelGPM + 1, levelCapacity);
                     }

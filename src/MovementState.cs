@@ -37,17 +37,17 @@ namespace Quanenex
         {
             get
             {
-                float AttackSpeedValue = 0;
+                float seconds = 0;
 
                 // Seconds per attack, falling by 1.1 per step from 5.0 to .6, so faster types wait
                 // less; any unnamed type gets .6.
-                if (Type == SpeedType.VSlow) AttackSpeedValue = 5.0f;
-                else if (Type == SpeedType.Slow) AttackSpeedValue = 3.9f;
-                else if (Type == SpeedType.Normal) AttackSpeedValue = 2.8f;
-                else if (Type == SpeedType.Fast) AttackSpeedValue = 1.7f;
-                else AttackSpeedValue = .6f;
+                if (Type == SpeedType.VSlow) seconds = 5.0f;
+                else if (Type == SpeedType.Slow) seconds = 3.9f;
+                else if (Type == SpeedType.Normal) seconds = 2.8f;
+                else if (Type == SpeedType.Fast) seconds = 1.7f;
+                else seconds = .6f;
 
-                return AttackSpeedValue;
+                return seconds;
             }
         }
     }

@@ -62,25 +62,24 @@ namespace Quanenex
             CurrentCardReward.Clear();
             // Read before AddCard, which would make the card exist and hide that it is new.
             bool _isNewCard = !SaveData.HasCard(_reward.rewardID);
-            int PreviousLevel = 0;
-            int AdditionalStock = 0;
+            int previousStock = 0;
+            int currentStock = 0;
 
             if (!_isNewCard)
             {
-                // The previous stock count, read before AddCard changes it; the local name says
-                // level but the value comes from CardStock.
-                PreviousLevel = (int)SaveData.GetCard(_reward.rewardID).CardStock.DisplayLong;
+                // The previous stock count, read before AddCard changes it.
+                previousStock = (int)SaveData.GetCard(_reward.rewardID).CardStock.DisplayLong;
             }
 
             CardData _cardData = SaveData.AddCard(_reward.rewardID, _cardType, _reward.jumlah);
-            AdditionalStock = (int)_cardData.CardStock.DisplayLong;
+            currentStock = (int)_cardData.CardStock.DisplayLong;
             SaveData.PVPData.PVPRewardedID.Add(_reward.ID);
             CardRewardData _data = new CardRewardData();
             _data.CardData = _cardData;
             _data.NewCard = _isNewCard;
             // Shows only what this reward added. Example: stock 3 before and 8 after gives 5; a
             // new card starts from 0, so it shows its full stock.
-            _data.AdditionalStock = AdditionalStock - PreviousLevel;
+            _data.AdditionalStock = currentStock - previousStock;
 
             CurrentCardReward.Add(_data);
 

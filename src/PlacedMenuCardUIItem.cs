@@ -79,8 +79,7 @@ namespace Quanenex
                         LevelBarText.text = _currentStock.ToString() + "/" + _upgradeRequirement.ToString();
                         // Fill is stock over the requirement. Example: 12 of 20 gives 0.6. A
                         // requirement of 0 makes this divide by zero.
-                        float _fill = (float)_currentStock / (float)_upgradeRequirement;
-                        LevelBar.fillAmount = _fill;
+                        LevelBar.fillAmount = (float)_currentStock / _upgradeRequirement;
 
                         LevelUpgrade.SetActive(_currentStock >= _upgradeRequirement ? true : false);
                         // Level 40 and above never shows the upgrade marker, even when stock is
@@ -143,8 +142,7 @@ namespace Quanenex
                         int _upgradeRequirement = Resources.GetCharacterUpgradeRequirement((int)_currentLevel);
                         Level.text = _currentLevel.ToString();
                         LevelBarText.text = _currentStock.ToString() + "/" + _upgradeRequirement.ToString();
-                        float _fill = (float)_currentStock / (float)_upgradeRequirement;
-                        LevelBar.fillAmount = _fill;
+                        LevelBar.fillAmount = (float)_currentStock / _upgradeRequirement;
 
                         LevelUpgrade.SetActive(_currentStock >= _upgradeRequirement ? true : false);
                         if (CardData.CardLevel.DisplayLong >= 40)

@@ -32,11 +32,11 @@ namespace Quanenex
             else
             {
                 MyFacebookPhoto = FotoSule;
-                Photo[] thePict = FindObjectsOfType<Photo>();
+                Photo[] photos = FindObjectsOfType<Photo>();
               
-                for (int i = 0; i < thePict.Length; i++)
+                for (int i = 0; i < photos.Length; i++)
                 {
-                    thePict[i].RefreshPhoto();
+                    photos[i].RefreshPhoto();
                 }
             }
 
@@ -51,10 +51,10 @@ namespace Quanenex
             else
             {
                 EnemyFacebookPhoto = FotoEnemy;
-                Photo[] thePict = FindObjectsOfType<Photo>();
-                for (int i = 0; i < thePict.Length; i++)
+                Photo[] photos = FindObjectsOfType<Photo>();
+                for (int i = 0; i < photos.Length; i++)
                 {
-                    thePict[i].RefreshPhoto();
+                    photos[i].RefreshPhoto();
                 }
             }
         }
@@ -66,12 +66,12 @@ namespace Quanenex
             {
                 // Start a download of the given URL
                 string imageLink = "http://graph.facebook.com/" + Data.SaveData.FacebookID + "/picture?type=square";
-                Texture2D temp = new Texture2D(0, 0);
+                Texture2D texture = new Texture2D(0, 0);
                 WWW www = new WWW(imageLink);
                 yield return www;
 
-                temp = www.texture;
-                Sprite downloadedSprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
+                texture = www.texture;
+                Sprite downloadedSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 
                 MyFacebookPhoto = string.IsNullOrEmpty(www.error) ? downloadedSprite : FotoSule;
             }
@@ -80,10 +80,10 @@ namespace Quanenex
                 MyFacebookPhoto = FotoSule;
             }
 
-            Photo[] thePict = FindObjectsOfType<Photo>();
-            for (int i = 0; i < thePict.Length; i++)
+            Photo[] photos = FindObjectsOfType<Photo>();
+            for (int i = 0; i < photos.Length; i++)
             {
-                thePict[i].RefreshPhoto();
+                photos[i].RefreshPhoto();
             }
         }
 
@@ -109,12 +109,12 @@ namespace Quanenex
                 Debug.Log("FB ID : " + fbid);
                 // Start a download of the given URL
                 string imageLink = "http://graph.facebook.com/" + fbid + "/picture?type=square";
-                Texture2D temp = new Texture2D(0, 0);
+                Texture2D texture = new Texture2D(0, 0);
                 WWW www = new WWW(imageLink);
                 yield return www;
 
-                temp = www.texture;
-                Sprite downloadedSprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
+                texture = www.texture;
+                Sprite downloadedSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
               
                 EnemyFacebookPhoto = string.IsNullOrEmpty(www.error) ? downloadedSprite : FotoEnemy;
             }
@@ -124,10 +124,10 @@ namespace Quanenex
                 EnemyFacebookPhoto = FotoEnemy;
             }
 
-            Photo[] thePict = FindObjectsOfType<Photo>();
-            for (int i = 0; i < thePict.Length; i++)
+            Photo[] photos = FindObjectsOfType<Photo>();
+            for (int i = 0; i < photos.Length; i++)
             {
-                thePict[i].RefreshPhoto();
+                photos[i].RefreshPhoto();
             }
         }
     }

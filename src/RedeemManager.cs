@@ -62,9 +62,9 @@ namespace Quanenex
             }
             else if (result.Contains("avail"))
             {
-                string[] arr = result.Split(new string[] { "|" }, StringSplitOptions.None);
-                int coins = int.Parse(arr[1]);
-                int gems = int.Parse(arr[2]);
+                string[] parts = result.Split(new string[] { "|" }, StringSplitOptions.None);
+                int coins = int.Parse(parts[1]);
+                int gems = int.Parse(parts[2]);
 
                 Inventory.AddCoins(coins, false);
                 Inventory.AddGems(gems, false);

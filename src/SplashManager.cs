@@ -108,9 +108,8 @@ namespace Quanenex {
         IEnumerator StartLoadingGameplay() {
             yield return new WaitForSeconds(timer);
 
-            AsyncOperation async = SceneManager.LoadSceneAsync(SceneName);
             // The fade starts only once the scene has loaded, so the splash covers the switch.
-            yield return async;
+            yield return SceneManager.LoadSceneAsync(SceneName);
 
             // Four-second fade; the object must survive the load until this ends.
             TheCanvas.DOFade(0, 4f).OnComplete(() => {

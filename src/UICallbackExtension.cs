@@ -40,14 +40,12 @@ namespace Quanenex
         /// </summary>
         public static void InvokeMethode<T>(T obj, string methodName, Action action)
         {
-            var methodinfo = obj.GetType();
-            
-            var onComplete = methodinfo.GetMethod(methodName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var method = obj.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
             if (action != null)
-                onComplete.Invoke(obj, new object[] { action });
+                method.Invoke(obj, new object[] { action });
             else
-                onComplete.Invoke(obj, null);
+                method.Invoke(obj, null);
         }
     }
 }
