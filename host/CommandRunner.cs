@@ -31,8 +31,7 @@ namespace Quanenex.Host
 			string _rest = _args.Count > 1 ? string.Join(" ", _args.Skip(1)) : "";
 			try
 			{
-				string _out = Do(_args[0].ToLowerInvariant(), _args, _rest);
-				return _out;
+				return Do(_args[0].ToLowerInvariant(), _args, _rest);
 			}
 			catch (Exception ex)
 			{

@@ -89,7 +89,7 @@ namespace Quanenex.Host
 			Spells = SpellRows.Select(r => Spell(r.Split('|'))).ToList();
 		}
 
-		static float F(string _s)
+		static float ParseFloat(string _s)
 		{
 			return float.Parse(_s, CultureInfo.InvariantCulture);
 		}
@@ -104,10 +104,10 @@ namespace Quanenex.Host
 				Rank = (CharacterRank)Enum.Parse(typeof(CharacterRank), r[2]),
 				ras = new RasData { Type = (RasType)Enum.Parse(typeof(RasType), r[3]) },
 				Icons = Enumerable.Range(1, 5).Select(i => Make.Sprite(r[0] + " " + i)).ToArray(),
-				Health = F(r[4]), HealthMultiplier = 0.1f, Attack = F(r[5]), AttackMultiplier = 0.1f,
+				Health = ParseFloat(r[4]), HealthMultiplier = 0.1f, Attack = ParseFloat(r[5]), AttackMultiplier = 0.1f,
 				AttackSpeed = new AttackSpeedValue { Type = (SpeedType)Enum.Parse(typeof(SpeedType), r[6]) },
 				MovementSpeed = new SpeedValue { Type = (SpeedType)Enum.Parse(typeof(SpeedType), r[7]) },
-				ManaUsage = F(r[8]), EnemyManaUsage = F(r[8]), Cooldown = F(r[9]), EnemyCooldown = F(r[9]) + 2, CooldownMultiplier = -0.02f,
+				ManaUsage = ParseFloat(r[8]), EnemyManaUsage = ParseFloat(r[8]), Cooldown = ParseFloat(r[9]), EnemyCooldown = ParseFloat(r[9]) + 2, CooldownMultiplier = -0.02f,
 				Skills = new List<CharacterSkillData>
 				{
 					new CharacterSkillData { SkillID = r[1] == "M" ? "pukulan" : r[1] == "R" ? "lemparan" : "tameng", MinLevel = 1 },
@@ -152,9 +152,9 @@ namespace Quanenex.Host
 			{
 				Rank = (CharacterRank)Enum.Parse(typeof(CharacterRank), r[2]),
 				Icon = Make.Sprite(r[0] + " icon"),
-				Attack = F(r[3]), AttackMultiplier = 0.1f,
-				SpellRadius = new List<SpellRadiusLevel> { new SpellRadiusLevel { Level = 1, Radius = new Vector2(F(r[4]), F(r[5])) }, new SpellRadiusLevel { Level = 10, Radius = new Vector2(F(r[4]) + 1, F(r[5])) } },
-				ManaUsage = F(r[6]), EnemyManaUsage = F(r[6]) / 2, Cooldown = F(r[7]), EnemyCooldown = F(r[7]) + 2, CooldownMultiplier = -0.02f,
+				Attack = ParseFloat(r[3]), AttackMultiplier = 0.1f,
+				SpellRadius = new List<SpellRadiusLevel> { new SpellRadiusLevel { Level = 1, Radius = new Vector2(ParseFloat(r[4]), ParseFloat(r[5])) }, new SpellRadiusLevel { Level = 10, Radius = new Vector2(ParseFloat(r[4]) + 1, ParseFloat(r[5])) } },
+				ManaUsage = ParseFloat(r[6]), EnemyManaUsage = ParseFloat(r[6]) / 2, Cooldown = ParseFloat(r[7]), EnemyCooldown = ParseFloat(r[7]) + 2, CooldownMultiplier = -0.02f,
 			});
 			return Make.Fill(s);
 		}

@@ -1,4 +1,4 @@
-// The rules, branches and error paths jobs 14–25 rest on.
+// The rules, branches and error paths that battles, redeem, the rate prompt and saves rest on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,7 +51,7 @@ namespace Quanenex.Tests
 				string _id = d.GenerateRandomRareCard(5, _rare).CardData.CardID;
 				Assert.Equal(CharacterRank.Rare, r.GetCharacterResource(_id)?.Stats.Rank ?? r.GetSpellResource(_id).GetStats().Rank);
 			}
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
@@ -59,7 +59,7 @@ namespace Quanenex.Tests
 		{
 			using Game g = new Game(true);
 			g.ToMenu();
-			BattleManager b = T2.ToBattle(g);
+			BattleManager b = TestHelpers.ToBattle(g);
 			EnemyAvatar e = b.EnemyAvatar;
 			EnemyCooldown Cd(string id) => e.Cooldowns.Single(c => c.ID == id);
 			Assert.Equal(new[] { "Tuyul", "Ormas", "Kang Ojek", "Air" }, e.Cooldowns.Select(c => c.ID));
@@ -95,7 +95,7 @@ namespace Quanenex.Tests
 			Assert.Equal(0.5f, e.Mana, 3);
 			Assert.True(b.GetSpell("Air").gameObject.activeSelf);
 			Assert.Equal("Enemy", b.GetSpell("Air").Tag);
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
@@ -108,7 +108,7 @@ namespace Quanenex.Tests
 				d.GetCard("Tanah").CardLevel = new Currency(3);
 				d.UsedCostums = new DalangSavedCostums { Kepala = "Mahkota", Badan = "Beskap", Tangan = "Keris", Kaki = "Selop" };
 			});
-			BattleManager b = T2.ToBattle(g);
+			BattleManager b = TestHelpers.ToBattle(g);
 			g.Run("click Card4");
 			SpellBehavior tanah = b.GetSpell("Tanah");
 			Assert.Equal(20f * 1.1f * 1.1f * 1.2f * 1.15f, tanah.Damage, 3);
@@ -125,7 +125,7 @@ namespace Quanenex.Tests
 			b.EnemyAvatar.Mana = 10f;
 			Assert.True(b.EnemyAvatar.ActivateSpell("Air"));
 			Assert.Equal(15f, b.GetSpell("Air").Damage, 3);
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
@@ -133,7 +133,7 @@ namespace Quanenex.Tests
 		{
 			using Game g = new Game(true);
 			g.ToMenu();
-			BattleManager b = T2.ToBattle(g);
+			BattleManager b = TestHelpers.ToBattle(g);
 			DropItem d = b.m_DropItem;
 			b.PlayerAvatar.Health = 1e6f; // keeps the battle going while drops are timed
 			d.DropBuffHeal = d.DropBuffIncreaseDamage = d.DropBuffStunEnemies = d.DropBuffReduceDamageEnemies = d.DropBuffSlowDownMove = false;
@@ -185,7 +185,7 @@ namespace Quanenex.Tests
 			Assert.True(g.Active("DropItem/Drop1"));
 			g.Wait(0.7f);
 			Assert.False(g.Active("DropItem/Drop1"));
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
@@ -193,7 +193,7 @@ namespace Quanenex.Tests
 		{
 			using Game g = new Game(true);
 			g.ToMenu(d => d.Party[3] = "Tanah");
-			BattleManager b = T2.ToBattle(g);
+			BattleManager b = TestHelpers.ToBattle(g);
 			b.SpawnEnemyCharacter("Tuyul", 1);
 			b.SpawnEnemyCharacter("Tuyul", 1);
 			g.Run("click Card4", "touch 800 100");
@@ -202,7 +202,7 @@ namespace Quanenex.Tests
 			UnityEngine.Object.Destroy(hit[0].gameObject); // killed before the spell's damage frame
 			g.Wait(1f);
 			Assert.All(hit.Skip(1), u => Assert.Equal(u.StartingHealth - 20f, u.Health, 3));
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
@@ -227,11 +227,11 @@ namespace Quanenex.Tests
 			Assert.Equal((8100L, 50L), (Game.Coins, Game.Gems));
 
 			g.ClearLog();
-			T2.Find<RedeemManager>().URL = "http://127.0.0.1:1/jurway/services.php";
+			TestHelpers.Find<RedeemManager>().URL = "http://127.0.0.1:1/jurway/services.php";
 			g.Run("type redeemInput BONUS2024", "click executeRedeem", "wait 1");
 			Assert.True(g.Logged("Notification Something went wrong, please try again later!"));
 			Assert.Equal(8100, Game.Coins);
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
@@ -262,7 +262,7 @@ namespace Quanenex.Tests
 			Assert.True(g.Active("Rate/Background/Container/OKButton"));
 			Assert.False(Game.Data.RateReviewDontDisplayAgain);
 			Assert.DoesNotContain(g.Log, l => l.StartsWith("OpenURL"));
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
@@ -290,8 +290,8 @@ namespace Quanenex.Tests
 			Assert.Equal(2, s.RateReviewCounter);
 			Assert.Equal(CardType.Character, s.GetCard("Petruk").CardType);
 			Assert.Equal((CardType.Spell, CardType.Spell), (s.GetCard("Tanah").CardType, s.GetCard("Petir").CardType));
-			Assert.Equal(CardType.Spell, s.GetCard("Api").CardType); // fails: the list names "Air" twice, not "Api" (T2-bugs.md)
-			T2.NoErrors();
+			Assert.Equal(CardType.Spell, s.GetCard("Api").CardType);
+			TestHelpers.NoErrors();
 		}
 	}
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 		static readonly List<Object> s_PendingDestroy = new List<Object>();
-		static readonly List<KeyValuePair<float, Object>> s_TimedDestroy = new List<KeyValuePair<float, Object>>();
 		static readonly List<Action> s_NextFrame = new List<Action>();
 		static Dictionary<long, Collider2D[]> s_Contacts = new Dictionary<long, Collider2D[]>();
 
@@ -63,8 +62,6 @@ namespace UnityEngine
 			TriggerPass();
 			foreach (Animator an in LiveComponents<Animator>()) an.Tick();
 
-			var timed = s_TimedDestroy.Where(p => p.Key <= Time.time + 1e-4f).ToList();
-			foreach (var p in timed) { s_TimedDestroy.Remove(p); s_PendingDestroy.Add(p.Value); }
 			var pend = s_PendingDestroy.ToList(); s_PendingDestroy.Clear();
 			foreach (Object o in pend) if (!o.m_Destroyed) DestroyNow(o);
 			Input.EndFrame();
@@ -74,7 +71,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in s_Objects.ToList()) if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyNow(go);
-			s_Objects.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear(); s_TimedDestroy.Clear(); s_NextFrame.Clear(); s_Contacts.Clear();
+			s_Objects.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear(); s_NextFrame.Clear(); s_Contacts.Clear();
 			Errors.Clear();
 			QuitRequested = false;
 			Time.Reset();
@@ -186,10 +183,9 @@ namespace UnityEngine
 				if (c.gameObject.m_ActiveSelf && !c.gameObject.m_Destroyed) Propagate(c.gameObject, _active);
 		}
 
-		internal static void ScheduleDestroy(Object _o, float _t)
+		internal static void ScheduleDestroy(Object _o)
 		{
-			if (_t > 0f) s_TimedDestroy.Add(new KeyValuePair<float, Object>(Time.time + _t, _o));
-			else if (InFrame) s_PendingDestroy.Add(_o);
+			if (InFrame) s_PendingDestroy.Add(_o);
 			else DestroyNow(_o);
 		}
 
@@ -437,7 +433,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Fills an object's empty scene references the way a scene file would (see the engine contract).</summary>
+	/// <summary>Fills an object's empty scene references the way a scene file would.</summary>
 	public static class SceneRefs
 	{
 		static readonly Type[] s_ChildTypes =

@@ -31,11 +31,10 @@ namespace UnityEngine
 		public static bool operator !=(Object _a, Object _b) { return !(_a == _b); }
 		public static implicit operator bool(Object _o) { return !IsNull(_o); }
 
-		public static void Destroy(Object _o) { Destroy(_o, 0f); }
-		public static void Destroy(Object _o, float _t)
+		public static void Destroy(Object _o)
 		{
 			if (IsNull(_o)) return;
-			Engine.ScheduleDestroy(_o, _t);
+			Engine.ScheduleDestroy(_o);
 		}
 		public static void DestroyImmediate(Object _o) { if (!IsNull(_o)) Engine.DestroyNow(_o); }
 		public static void DontDestroyOnLoad(Object _o)
@@ -138,7 +137,6 @@ namespace UnityEngine
 		public override string name { get { return m_GameObject != null ? m_GameObject.name : base.name; } set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool _includeInactive) { return m_GameObject.GetComponentInChildren<T>(_includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool _includeInactive) { return m_GameObject.GetComponentsInChildren<T>(_includeInactive); }
 	}
 

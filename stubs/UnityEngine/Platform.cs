@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's platform services (not Unity's code): application, screen, input, remote settings, WWW, player prefs.
+// Stand-in for the Unity engine's platform services (not Unity's code): application, screen, input, remote settings, WWW.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static int sleepTimeout { get; set; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 
 	public struct Touch
 	{
@@ -104,7 +104,7 @@ namespace UnityEngine
 		byte[] m_Bytes;
 		string m_Error;
 
-		public WWW(string _url) : this(_url, (WWWForm)null) { }
+		public WWW(string _url) : this(_url, null) { }
 		public WWW(string _url, WWWForm _form)
 		{
 			m_Task = Task.CompletedTask;

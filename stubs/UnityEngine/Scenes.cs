@@ -46,17 +46,14 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult { Ok }
-
 	/// <summary>Writes each event to the log as "Analytics name {key=value, ...}".</summary>
 	public static class Analytics
 	{
-		public static AnalyticsResult CustomEvent(string _name, IDictionary<string, object> _data)
+		public static void CustomEvent(string _name, IDictionary<string, object> _data)
 		{
 			string body = _data == null ? "" : string.Join(", ", _data.Select(p => p.Key + "=" + p.Value));
 			Engine.Log("Analytics " + _name + " {" + body + "}");
-			return AnalyticsResult.Ok;
 		}
-		public static AnalyticsResult FlushEvents() { Engine.Log("Analytics flush"); return AnalyticsResult.Ok; }
+		public static void FlushEvents() { Engine.Log("Analytics flush"); }
 	}
 }

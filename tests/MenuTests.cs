@@ -1,4 +1,4 @@
-// Jobs 1–13 walked through the host's scenes and console, and the rules they rest on.
+// The menu screens walked through the host's scenes and console, and the rules they rest on.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -7,14 +7,14 @@ using Xunit;
 
 namespace Quanenex.Tests
 {
-	public class JobTests1
+	public class MenuTests
 	{
 		const string Notice = "m_NotificationText";
 
 		static void NoErrors() { Assert.Empty(Engine.Errors); }
 
 		[Fact]
-		public void Job01_SplashShowsLogoAndTipThenTutorialOrUi()
+		public void SplashShowsLogoAndTipThenTutorialOrUi()
 		{
 			using Game g = new Game(true, BuildType.Thailand);
 			g.Start();
@@ -28,7 +28,7 @@ namespace Quanenex.Tests
 		}
 
 		[Fact]
-		public void Job02_FirstStartCreatesSaveAndKeepsName()
+		public void FirstStartCreatesSaveAndKeepsName()
 		{
 			using Game g = new Game(true);
 			g.Start();
@@ -50,7 +50,7 @@ namespace Quanenex.Tests
 		}
 
 		[Fact]
-		public void Job03_ResourceTextsFollowChanges()
+		public void ResourceTextsFollowChanges()
 		{
 			using Game g = new Game(true);
 			g.ToMenu(d => d.PlayerLevel = new Currency(4));
@@ -63,7 +63,7 @@ namespace Quanenex.Tests
 		}
 
 		[Fact]
-		public void Job04_MiningSiteAccruesCollectsUpgradesAndUnlocks()
+		public void MiningSiteAccruesCollectsUpgradesAndUnlocks()
 		{
 			using Game g = new Game(true);
 			g.ToMenu();
@@ -86,7 +86,7 @@ namespace Quanenex.Tests
 		}
 
 		[Fact]
-		public void Job05_DailyRewardPaysCurrentDayOnly()
+		public void DailyRewardPaysCurrentDayOnly()
 		{
 			using Game g = new Game(true);
 			g.ToMenu(d => { d.Tutorial.LastTutorialID = "Launch Spell"; d.currentDailyDate = DateTime.Now.AddDays(-1); });
@@ -95,13 +95,13 @@ namespace Quanenex.Tests
 			g.Run("click Day1");
 			Assert.Equal(8000 + 10 * 100, Game.Coins);
 			Assert.Equal(1, g.DiskSave().dailyRewardCounter);
-			T2.Find<DailyRewardManager>().GetReward(3); // not the current day: nothing
+			TestHelpers.Find<DailyRewardManager>().GetReward(3); // not the current day: nothing
 			Assert.Equal((9000L, 50L, 1), (Game.Coins, Game.Gems, Game.Data.dailyRewardCounter));
 			NoErrors();
 		}
 
 		[Fact]
-		public void Job06_ShopFreeCoinsCooldownAndGemCoinPacks()
+		public void ShopFreeCoinsCooldownAndGemCoinPacks()
 		{
 			using Game g = new Game(true);
 			g.ToMenu();
@@ -119,7 +119,7 @@ namespace Quanenex.Tests
 		}
 
 		[Fact]
-		public void Job07_FreeGemsAndFreeChestThroughRewardedAd()
+		public void FreeGemsAndFreeChestThroughRewardedAd()
 		{
 			using Game g = new Game();
 			g.ToMenu();
@@ -138,7 +138,7 @@ namespace Quanenex.Tests
 		}
 
 		[Fact]
-		public void Job08_PurchasesFailUnpaidAndGrantWhenPaid()
+		public void PurchasesFailUnpaidAndGrantWhenPaid()
 		{
 			using Game g = new Game(true);
 			g.ToMenu();
@@ -159,7 +159,7 @@ namespace Quanenex.Tests
 		}
 
 		[Fact]
-		public void Job09_ChestsChargeRevealCardsThenCreditCoins()
+		public void ChestsChargeRevealCardsThenCreditCoins()
 		{
 			using Game g = new Game(true);
 			g.ToMenu(d => d.Gems = new Currency(100));
@@ -179,7 +179,7 @@ namespace Quanenex.Tests
 		}
 
 		[Fact]
-		public void Job10_VipLevelFreeCoinsAndVipChest()
+		public void VipLevelFreeCoinsAndVipChest()
 		{
 			using Game g = new Game(true);
 			g.ToMenu(d => { d.GemsVIPHistory = new Currency(400); d.canChest3 = true; });
@@ -201,7 +201,7 @@ namespace Quanenex.Tests
 		}
 
 		[Fact]
-		public void Job11_CardDetailFrameUpgradeSkillAndBuyHero()
+		public void CardDetailFrameUpgradeSkillAndBuyHero()
 		{
 			using Game g = new Game(true);
 			g.ToMenu();
@@ -224,7 +224,7 @@ namespace Quanenex.Tests
 		}
 
 		[Fact]
-		public void Job12_DeckTilesRemoveDragAndDetail()
+		public void DeckTilesRemoveDragAndDetail()
 		{
 			using Game g = new Game(true);
 			g.ToMenu(d => d.GetCard("Tanah").CardStock = new Currency(2));
@@ -243,7 +243,7 @@ namespace Quanenex.Tests
 		}
 
 		[Fact]
-		public void Job13_FightPanelShowsCardsAndStartsBattle()
+		public void FightPanelShowsCardsAndStartsBattle()
 		{
 			using Game g = new Game(true);
 			g.ToMenu();
@@ -258,7 +258,7 @@ namespace Quanenex.Tests
 			NoErrors();
 		}
 
-		// ---- Rules these jobs rest on ----
+		// ---- Rules these screens rest on ----
 
 		[Fact]
 		public void Rule_MiningCapUnlockChecksAndMaxLevel()

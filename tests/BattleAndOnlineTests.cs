@@ -1,4 +1,4 @@
-// Jobs 14–25 walked through the host's scenes and console.
+// Battles, online services and the smaller screens walked through the host's scenes and console.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -14,8 +14,8 @@ using Quanenex.Host;
 
 namespace Quanenex.Tests
 {
-	/// <summary>Small helpers for jobs 14–25 and their rules.</summary>
-	static class T2
+	/// <summary>Small helpers shared by the tests.</summary>
+	static class TestHelpers
 	{
 		public static void NoErrors() { Assert.Empty(Engine.Errors); }
 
@@ -71,14 +71,14 @@ namespace Quanenex.Tests
 		}
 	}
 
-	public class JobTests2
+	public class BattleAndOnlineTests
 	{
 		[Fact]
-		public void Job14_BattleSpawnsFightsCastsDropsAndWinReturnsToMenu()
+		public void BattleSpawnsFightsCastsDropsAndWinReturnsToMenu()
 		{
 			using Game g = new Game(true);
 			g.ToMenu(d => d.Party[3] = "Tanah");
-			BattleManager b = T2.ToBattle(g);
+			BattleManager b = TestHelpers.ToBattle(g);
 			b.m_DropItem.chanceDrop = 1f; // every kill drops, so coins and gems come too
 			Assert.True(b.EnemyAvatar.Mana < 1f);
 			g.Wait(2.1f);
@@ -90,7 +90,7 @@ namespace Quanenex.Tests
 			Assert.True(petruk.transform.position.x > x0);
 			g.Run("click Card4", "touch 380 100", "wait 1");
 			Assert.True(g.Logged("Sound Tanah hit"));
-			Assert.Contains(T2.Find<Quanenex.Battle.BattleUI.DamageHitHUD>().GetComponentsInChildren<Text>(false), t => t.text == "20");
+			Assert.Contains(TestHelpers.Find<Quanenex.Battle.BattleUI.DamageHitHUD>().GetComponentsInChildren<Text>(false), t => t.text == "20");
 			List<string> _tapped = new List<string>();
 			for (int n = 0; n < 200 && g.Scene == "Battle"; n++)
 			{
@@ -115,27 +115,27 @@ namespace Quanenex.Tests
 			Assert.True(g.Logged("Battle won"));
 			Assert.Equal("UI", g.Scene);
 			Assert.True(g.DiskSave().HasStage("Chapter 1 - 1"));
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
-		public void Job15_TutorialLaunchSpellCompletes()
+		public void TutorialLaunchSpellCompletes()
 		{
 			using Game g = new Game(true);
 			g.Start();
 			Assert.True(g.RunTo("Tutorial"));
 			const string Hint = "Tap the Tanah card, then touch the field to launch the spell";
-			Assert.True(T2.Shown(g, Hint));
+			Assert.True(TestHelpers.Shown(g, Hint));
 			g.Run("click Card4", "touch 380 100", "wait 1");
-			Assert.False(T2.Shown(g, Hint));
+			Assert.False(TestHelpers.Shown(g, Hint));
 			SaveData s = g.DiskSave();
 			Assert.Equal("Launch Spell", s.Tutorial.LastTutorialID);
 			Assert.Contains("Launch Spell", s.Tutorial.CompletedTutorial);
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
-		public void Job16_PvpRewardsRevealedOneByOneWithNext()
+		public void PvpRewardsRevealedOneByOneWithNext()
 		{
 			using Game g = new Game(true);
 			g.ToMenu(d => d.AddCard("Tuyul", CardType.Character, 5));
@@ -154,11 +154,11 @@ namespace Quanenex.Tests
 			g.Run("click NextButtonCanvas/NextButton", "wait 4");
 			Assert.False(g.Active("Reward1/CardName"));
 			Assert.Equal(new[] { "pvp1", "pvp2", "pvp3" }, g.DiskSave().PVPData.PVPRewardedID);
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
-		public void Job17_RedeemValidCodePaysAndIsMarkedUsed()
+		public void RedeemValidCodePaysAndIsMarkedUsed()
 		{
 			using ServerProcess server = new ServerProcess();
 			using Game g = new Game();
@@ -173,15 +173,15 @@ namespace Quanenex.Tests
 
 			// A second press before the reply pays nothing more.
 			g.Run("click Menu/Redeem", "type redeemInput GEMS50");
-			T2.Find<RedeemManager>().executeRedeem.onClick.Invoke();
+			TestHelpers.Find<RedeemManager>().executeRedeem.onClick.Invoke();
 			g.Run("click executeRedeem", "wait 1");
 			Assert.Equal((8500L, 125L), (Game.Coins, Game.Gems));
-			Assert.True(T2.Find<RedeemManager>().executeRedeem.interactable);
-			T2.NoErrors();
+			Assert.True(TestHelpers.Find<RedeemManager>().executeRedeem.interactable);
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
-		public void Job18_RatePopupOnSixthCallAndStoreOpenedOnce()
+		public void RatePopupOnSixthCallAndStoreOpenedOnce()
 		{
 			using Game g = new Game(true);
 			g.ToMenu();
@@ -200,11 +200,11 @@ namespace Quanenex.Tests
 			g.Wait(1);
 			Assert.False(g.Active("Rate/Background/Container/OKButton"));
 			Assert.Single(g.Log, l => l.StartsWith("OpenURL"));
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
-		public void Job19_QuitCancelClosesConfirmSavesAndQuits()
+		public void QuitCancelClosesConfirmSavesAndQuits()
 		{
 			using Game g = new Game(true);
 			g.ToMenu();
@@ -216,18 +216,18 @@ namespace Quanenex.Tests
 			Assert.True(Engine.QuitRequested);
 			Assert.True(g.Logged("Quit"));
 			Assert.Equal("Unsaved Until Quit", g.DiskSave().PVPData.UserName);
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
-		public void Job20_ProfilePhotosDefaultOfflineAndEnemyThroughServer()
+		public void ProfilePhotosDefaultOfflineAndEnemyThroughServer()
 		{
 			using (Game g = new Game(true))
 			{
 				g.ToMenu();
-				Assert.Equal("FotoSule", T2.SpriteOf("MyPhoto/FotoImage"));
-				T2.Find<ProfilePhoto>().CheckEnemyPict("Rival", "42");
-				Assert.Equal("FotoEnemy", T2.SpriteOf("EnemyPhoto/FotoImage"));
+				Assert.Equal("FotoSule", TestHelpers.SpriteOf("MyPhoto/FotoImage"));
+				TestHelpers.Find<ProfilePhoto>().CheckEnemyPict("Rival", "42");
+				Assert.Equal("FotoEnemy", TestHelpers.SpriteOf("EnemyPhoto/FotoImage"));
 				Assert.False(g.Logged("Result ="));
 			}
 			using ServerProcess server = new ServerProcess();
@@ -236,19 +236,19 @@ namespace Quanenex.Tests
 			o.ToMenu(d => d.FacebookID = "100002");
 			Func<string, int?> _downloaded = p => CommandRunner.Find<Image>(p, true).sprite?.texture?.width;
 			Assert.Equal(50, _downloaded("MyPhoto/FotoImage"));
-			T2.Find<ProfilePhoto>().CheckEnemyPict("Nobody", "7");
+			TestHelpers.Find<ProfilePhoto>().CheckEnemyPict("Nobody", "7");
 			o.Wait(1);
 			Assert.True(o.Logged("Result = empty"));
-			Assert.Equal("FotoEnemy", T2.SpriteOf("EnemyPhoto/FotoImage"));
-			T2.Find<ProfilePhoto>().CheckEnemyPict("Rival", "42");
+			Assert.Equal("FotoEnemy", TestHelpers.SpriteOf("EnemyPhoto/FotoImage"));
+			TestHelpers.Find<ProfilePhoto>().CheckEnemyPict("Rival", "42");
 			o.Wait(1);
 			Assert.True(o.Logged("FB ID : 100001"));
 			Assert.Equal(50, _downloaded("EnemyPhoto/FotoImage"));
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
-		public void Job21_SavedCostumesShownAndInDetailStatsAndSpells()
+		public void SavedCostumesShownAndInDetailStatsAndSpells()
 		{
 			using Game g = new Game(true);
 			g.ToMenu(d =>
@@ -265,14 +265,14 @@ namespace Quanenex.Tests
 			g.Run("click Menu/Deck", "tap Cards/Petruk");
 			Assert.Equal(("72", "13"), (g.Text("Container/Health"), g.Text("Container/Attack")));
 			g.Run("click CharacterDetail/Background/Container/CloseButton", "click Inventory/Background/Container/CloseButton");
-			BattleManager b = T2.ToBattle(g);
+			BattleManager b = TestHelpers.ToBattle(g);
 			g.Run("click Card4");
 			Assert.Equal(23f, b.GetSpell("Tanah").Damage, 3);
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
-		public void Job22_SpecialOfferReadShownAndBannerDownloaded()
+		public void SpecialOfferReadShownAndBannerDownloaded()
 		{
 			using (Game off = new Game(true))
 			{
@@ -289,11 +289,11 @@ namespace Quanenex.Tests
 			g.Run("click Menu/Shop", "wait 1");
 			Assert.True(s.imageLoaded);
 			Assert.Contains("SpecialBanner: texture 8x4", g.Screen());
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
-		public void Job23_AdsReportTheirIds()
+		public void AdsReportTheirIds()
 		{
 			using Game g = new Game();
 			g.ToMenu();
@@ -307,10 +307,10 @@ namespace Quanenex.Tests
 			ads.AdsChangeOpponent();
 			Assert.Equal(new[] { "Offline", "AdsProfitBisnis", "DoubleUnlimited", "DoubleChapterWin", "ChangeOpponent" }, ids.Where(i => i != null));
 			ids.Clear();
-			T2.Find<AdmobReward>().ShowRewardedAds("Bonus");
+			TestHelpers.Find<AdmobReward>().ShowRewardedAds("Bonus");
 			Assert.Contains("Bonus", ids);
 			Assert.True(g.Logged("RewardID rewarded = Bonus"));
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
@@ -330,11 +330,11 @@ namespace Quanenex.Tests
 			Assert.Equal("FreeGems", ids.First());
 			// One handler each for AdsManager and AdmobReward.
 			Assert.Equal(2, g.Log.Count(l => l.StartsWith("RewardID rewarded =")));
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
-		public void Job24_LanguageTextsByKeyUnknownEmpty()
+		public void LanguageTextsByKeyUnknownEmpty()
 		{
 			using Game g = new Game(true);
 			g.ToMenu();
@@ -345,11 +345,11 @@ namespace Quanenex.Tests
 			Assert.Equal("", l.GetLocalizedText(null));
 			l.ActiveLanguage = Languages.Indonesian;
 			Assert.Equal("Invalid redeem code!", l.GetLocalizedText("emptyRedeem"));
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 
 		[Fact]
-		public void Job25_SmallParts()
+		public void SmallParts()
 		{
 			using Game g = new Game();
 			g.ToMenu();
@@ -371,7 +371,7 @@ namespace Quanenex.Tests
 			Assert.False(handle.activeSelf);
 			Assert.True(group.blocksRaycasts);
 
-			BattleManager b = T2.ToBattle(g);
+			BattleManager b = TestHelpers.ToBattle(g);
 			Assert.Single(GlobalManager.Instance.m_LoadingRandom.LoadingObject, o => o.activeSelf);
 			Assert.Matches("Image GlobalManager/LoadingRandom/Loading[1-3]: loading [1-3]", g.Screen());
 			Assert.True(g.Active("MapEffects/Rain"));
@@ -400,7 +400,7 @@ namespace Quanenex.Tests
 			Assert.Equal("Battle", g.Scene);
 			g.Wait(1f);
 			Assert.Equal("UI", g.Scene);
-			T2.NoErrors();
+			TestHelpers.NoErrors();
 		}
 	}
 }
